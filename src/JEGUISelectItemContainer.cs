@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no logic of its own.
+/// </summary>
+public class JEGUISelectItemContainer : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

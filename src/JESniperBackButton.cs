@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour: Start and Update are empty, so attaching it changes nothing.
+/// </summary>
+public class JESniperBackButton : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
