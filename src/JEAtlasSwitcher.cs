@@ -40,5 +40,8 @@ public class JEAtlasSwitcher : MonoBehaviour {
     }
 
     public void Run() {
+        foreach(AtlasRef atlasRef in atlasChanges) {
+            atlasRef.CurrentAtlas.replacement = atlasRef.ReplacementAtlas;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.GUI.NGUI;
 
 /// <summary>
 /// Tween the object's alpha.

@@ -37,6 +37,7 @@ public class MouseRts : MonoBehaviour {
 		// from the ground point.
 		point -= GetComponent<Camera>().transform.forward * (ZoomLevels[currentZoomLevel]);
 		Camera.main.transform.position = point;
+		desiredPosition = point;
 	}
 	
 	void Start () {

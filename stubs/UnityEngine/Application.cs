@@ -31,6 +31,9 @@ namespace UnityEngine
 		public static bool isEditor { get; internal set; }
 		public static bool isLoadingLevel { get { return loads.Count > 0; } }
 		internal static bool quitRequested;
+		public static int targetFrameRate = -1;
+
+		public static int levelCount { get { return levels.Count; } }
 
 		public static void Quit() { quitRequested = true; }
 
@@ -94,6 +97,7 @@ namespace UnityEngine
 			loadedLevel = 0;
 			loadedLevelName = "";
 			isEditor = quitRequested = false;
+			targetFrameRate = -1;
 		}
 	}
 }

@@ -18,6 +18,8 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
 	}
 }

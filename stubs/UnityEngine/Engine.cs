@@ -31,7 +31,6 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		internal static readonly List<Action> frameHooks = new List<Action>();
 
 		static readonly Dictionary<(Type, string), MethodInfo[]> messageCache = new Dictionary<(Type, string), MethodInfo[]>();
 
@@ -178,7 +177,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", null); }
 			ForEachBehaviour(b => Call(b, "FixedUpdate", null));
-			foreach (Action hook in frameHooks.ToArray()) hook();
+			Physics.Step(Time.deltaTime);
 			ForEachBehaviour(b => Call(b, "Update", null));
 			foreach (Invocation i in invokes.ToArray())
 			{
@@ -188,6 +187,7 @@ namespace UnityEngine
 			}
 			RunCoroutines(false);
 			ForEachBehaviour(b => Call(b, "LateUpdate", null));
+			GUI.BeginFrame();
 			ForEachBehaviour(b => Call(b, "OnGUI", null));
 			RunCoroutines(true);
 			foreach (var entry in destroyQueue.ToArray())

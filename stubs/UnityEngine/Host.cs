@@ -44,6 +44,10 @@ namespace UnityEngine
 			PlayerPrefs.values.Clear();
 			PlayerPrefs.saves = 0;
 			log.Clear();
+			GUI.drawn.Clear();
+			GUI.color = Color.white;
+			GUI.depth = 0;
+			GUI.matrix = Matrix4x4.identity;
 			Resetting?.Invoke();
 		}
 
@@ -62,6 +66,18 @@ namespace UnityEngine
 			Screen.width = width;
 			Screen.height = height;
 		}
+
+		/// <summary>The display's own resolution and dpi (0 when unknown).</summary>
+		public static void SetDisplay(int width, int height, float dpi)
+		{
+			Screen.currentResolution = new Resolution { width = width, height = height, refreshRate = 60 };
+			Screen.dpi = dpi;
+		}
+
+		public static void SetDeviceOrientation(DeviceOrientation orientation) { Input.deviceOrientation = orientation; }
+
+		/// <summary>What the immediate-mode GUI drew in the last frame.</summary>
+		public static IReadOnlyList<(string kind, Rect rect, string text, Texture texture, Color color)> Drawn { get { return GUI.drawn; } }
 
 		public static void SetKey(KeyCode key, bool pressed) { Input.Set(key, pressed); }
 

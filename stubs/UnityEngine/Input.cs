@@ -12,8 +12,12 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2
 	}
 
+	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+
 	public static class Input
 	{
+		public static DeviceOrientation deviceOrientation { get; internal set; }
+
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
@@ -38,6 +42,7 @@ namespace UnityEngine
 			axes.Clear();
 			EndOfFrame();
 			mousePosition = Vector3.zero;
+			deviceOrientation = DeviceOrientation.Unknown;
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }

@@ -1,0 +1,33 @@
+// Stand-in for NGUI's NGUITools: the sound and music volumes (saved in PlayerPrefs) and PlaySound,
+// which plays a clip on a shared audio source at the sound volume.
+using UnityEngine;
+
+public static class NGUITools
+{
+	static AudioSource source;
+
+	public static float soundVolume
+	{
+		get { return PlayerPrefs.GetFloat("Sound", 1f); }
+		set { PlayerPrefs.SetFloat("Sound", value); }
+	}
+
+	public static float musicVolume
+	{
+		get { return PlayerPrefs.GetFloat("Music", 1f); }
+		set { PlayerPrefs.SetFloat("Music", value); }
+	}
+
+	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }
+
+	public static AudioSource PlaySound(AudioClip clip, float volume)
+	{
+		volume *= soundVolume;
+		if (clip == null || volume <= 0.01f) return null;
+		if (source == null) source = new GameObject("NGUI Sound").AddComponent<AudioSource>();
+		source.clip = clip;
+		source.volume = volume;
+		source.Play();
+		return source;
+	}
+}
