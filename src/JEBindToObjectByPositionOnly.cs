@@ -1,5 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.System.Common.JERecyclePool;
+using static Assets.Scripts.System.Common.JERecyclePool;
 
 public class JEBindToObjectByPositionOnly : JEResetableMonoObject {
     public GameObject boundTo;

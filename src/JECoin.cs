@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.LevelEditor;
 using Assets.Scripts.System.Common;
 
 public class JECoin : MonoBehaviour

@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using Assets.Scripts.System.Level;
+using Assets.Scripts.System.Security;
+using UnityEngine;
+
+/// <summary>
+/// The player's totals and progress. Coins, XP and stars live in the saved store (JEDataAccess)
+/// under "PlayerCoins", "PlayerXp" and "PlayerStars"; the player level is worked out from the XP
+/// and the XP needed for each level (levelShifts).
+/// </summary>
+public static class GlobalStatistics
+{
+	/// <summary>
+	/// An item the player can carry into a level and throw. The stock owned is saved under
+	/// "totItems" plus the item type; itemsOnLevel is what this level may still use.
+	/// </summary>
+	[System.Serializable]
+	public class JEItem
+	{
+		public enum UsableItems
+		{
+			None,
+			Grenade,
+			Bait
+		}
+
+		public enum UsageForm
+		{
+			ThrowStraight,
+			ThrowArc
+		}
+
+		public UsableItems itemType;
+		public UsageForm usage;
+		public GameObject throwItem;
+		public int mayCarry = 3;
+		public float itemsMayCarryModifier = 1.0f;
+		[HideInInspector]
+		public int totalItems;
+		[HideInInspector]
+		public int itemsOnLevel;
+		/// <summary>When set, each item used is taken from the saved stock too.</summary>
+		[HideInInspector]
+		public bool modifyOnDisc = true;
+
+		public int ItemsMayCarry
+		{
+			get { return (int)(mayCarry * itemsMayCarryModifier + 0.001f); }
+		}
+
+		/// <summary>Reads the saved stock; the level gets as many as may be carried.</summary>
+		public void SetupAllValues()
+		{
+			totalItems = JEDataAccess.GetInt("totItems" + itemType.ToString(), 0);
+			itemsOnLevel = Mathf.Min(totalItems, ItemsMayCarry);
+		}
+
+		public void UseItem()
+		{
+			itemsOnLevel--;
+			if (modifyOnDisc)
+			{
+				totalItems--;
+				JEDataAccess.SetInt("totItems" + itemType.ToString(), totalItems);
+			}
+		}
+	}
+
+	public class JESkill
+	{
+		public enum Skills
+		{
+			None,
+			SlowMotion,
+			ExtraBullets
+		}
+	}
+
+	public class JEWeapon
+	{
+		public enum Weapons
+		{
+			None,
+			Hunter,
+			HuntingRifle_LVL1,
+			OldGun
+		}
+
+		public enum UsageForm
+		{
+			Primary,
+			Secondary
+		}
+	}
+
+	public static JELevelData CurrentLevel;
+	public static JELevelListManager levelList;
+
+	public static int AllaMynt
+	{
+		get { return JEDataAccess.GetInt("PlayerCoins", 0); }
+		set { JEDataAccess.SetInt("PlayerCoins", value); }
+	}
+
+	public static int CurrentXp
+	{
+		get { return JEDataAccess.GetInt("PlayerXp", 0); }
+		private set { JEDataAccess.SetInt("PlayerXp", value); }
+	}
+
+	public static int Stjarnor
+	{
+		get { return JEDataAccess.GetInt("PlayerStars", 0); }
+		set { JEDataAccess.SetInt("PlayerStars", value); }
+	}
+
+	/// <summary>Seconds played in all levels.</summary>
+	public static int AllGameTime
+	{
+		get { return JEDataAccess.GetInt("AllGameTime", 0); }
+		set { JEDataAccess.SetInt("AllGameTime", value); }
+	}
+
+	/// <summary>
+	/// The total XP each level starts at: level n is reached with levelShifts[n-1] XP, so a new
+	/// player is level 1 and the last entry is the highest level.
+	/// </summary>
+	public static int[] levelShifts = { 0, 100, 250, 500, 1000, 2000, 3500, 5500, 8000, 11000 };
+	public static int level;
+	/// <summary>The XP the current level starts at.</summary>
+	public static int CurrentXpLevelReq;
+	/// <summary>Set by the XP talent; scales the XP of AddXp when asked.</summary>
+	public static float XPModifier = 1.0f;
+
+	/// <summary>
+	/// Works out the level for the saved XP; an xp above 0 becomes the saved XP first.
+	/// </summary>
+	public static void ReadLevelFile(int xp = 0)
+	{
+		if (xp > 0)
+			CurrentXp = xp;
+		level = 0;
+		CurrentXpLevelReq = 0;
+		while (level < levelShifts.Length && CurrentXp >= levelShifts[level])
+		{
+			CurrentXpLevelReq = levelShifts[level];
+			level++;
+		}
+	}
+
+	/// <summary>
+	/// Adds XP (scaled by XPModifier when useModifier is set) to the total and to the current
+	/// level's run; a rise in level is marked on the current level.
+	/// </summary>
+	public static void AddXp(int xp, bool useModifier)
+	{
+		if (useModifier)
+			xp = (int)(xp * XPModifier);
+		int levelBefore = level;
+		CurrentXp += xp;
+		ReadLevelFile(0);
+		if (CurrentLevel != null)
+		{
+			CurrentLevel.xpCollected += xp;
+			if (level > levelBefore)
+				CurrentLevel.levelUp = true;
+		}
+	}
+
+	/// <summary>The items of the level by type, registered by each JEItemBase.</summary>
+	public static Dictionary<JEItem.UsableItems, JEItem> allItems = new Dictionary<JEItem.UsableItems, JEItem>();
+	public static JEItem[] selectedItems = new JEItem[3];
+
+	/// <summary>
+	/// Puts the item into the slot; None empties it. False while the item is not registered yet.
+	/// </summary>
+	public static bool SelectItem(JEItem.UsableItems itemType, int slot)
+	{
+		JEItem item = null;
+		if (itemType != JEItem.UsableItems.None && !allItems.TryGetValue(itemType, out item))
+			return false;
+		selectedItems[slot] = item;
+		return true;
+	}
+
+	/// <summary>Items not in a slot get nothing to use on this level.</summary>
+	public static void DisableAllNonSelectedItems()
+	{
+		foreach (JEItem item in allItems.Values)
+		{
+			if (System.Array.IndexOf(selectedItems, item) < 0)
+				item.itemsOnLevel = 0;
+		}
+	}
+}
