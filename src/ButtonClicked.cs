@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.GUI.NGUI;
 using System.Collections.Generic;
 
 public class ButtonClicked : MonoBehaviour

@@ -114,6 +114,19 @@ public static class GlobalStatistics
 		set { JEDataAccess.SetInt("PlayerStars", value); }
 	}
 
+	/// <summary>The stars spent on talents.</summary>
+	public static int TotalAssignedStars
+	{
+		get { return JEDataAccess.GetInt("TotalAssignedStars", 0); }
+		set { JEDataAccess.SetInt("TotalAssignedStars", value); }
+	}
+
+	/// <summary>The level of a talent, as the talent screen saved it.</summary>
+	public static int ValueOfTalent(Globals.Talents talent)
+	{
+		return JEDataAccess.GetInt("talent" + talent.ToString(), 0);
+	}
+
 	/// <summary>Seconds played in all levels.</summary>
 	public static int AllGameTime
 	{
@@ -170,6 +183,13 @@ public static class GlobalStatistics
 	/// <summary>The items of the level by type, registered by each JEItemBase.</summary>
 	public static Dictionary<JEItem.UsableItems, JEItem> allItems = new Dictionary<JEItem.UsableItems, JEItem>();
 	public static JEItem[] selectedItems = new JEItem[3];
+	/// <summary>The HUD item buttons, by the way their items are used.</summary>
+	public static Dictionary<JEItem.UsageForm, JEGUIItemBinder> itemBinders = new Dictionary<JEItem.UsageForm, JEGUIItemBinder>();
+
+	public static void RegisterBinder(JEItem.UsageForm usage, JEGUIItemBinder binder)
+	{
+		itemBinders[usage] = binder;
+	}
 
 	/// <summary>
 	/// Puts the item into the slot; None empties it. False while the item is not registered yet.

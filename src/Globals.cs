@@ -11,6 +11,25 @@ public static class Globals
 		Throw
 	}
 
+	/// <summary>The talents the player spends stars on.</summary>
+	public enum Talents
+	{
+		Backpack,
+		Balance,
+		Bullets,
+		Coins,
+		Damage,
+		FasterBullets,
+		Grip,
+		Health,
+		Luck,
+		PiercingBullets,
+		PowerCharge,
+		SwiftHands,
+		Talented,
+		XPBonus
+	}
+
 	static GameObject terrain;
 
 	/// <summary>The ground that SampleHeight measures.</summary>

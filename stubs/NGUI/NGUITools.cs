@@ -1,5 +1,5 @@
-// Stand-in for NGUI's NGUITools: the sound and music volumes (saved in PlayerPrefs) and PlaySound,
-// which plays a clip on a shared audio source at the sound volume.
+// Stand-in for NGUI's NGUITools: the sound and music volumes (saved in PlayerPrefs), PlaySound,
+// which plays a clip on a shared audio source at the sound volume, and AddChild.
 using UnityEngine;
 
 public static class NGUITools
@@ -16,6 +16,17 @@ public static class NGUITools
 	{
 		get { return PlayerPrefs.GetFloat("Music", 1f); }
 		set { PlayerPrefs.SetFloat("Music", value); }
+	}
+
+	/// <summary>A copy of the prefab as a child of parent, placed at the parent's origin.</summary>
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		var go = (GameObject)Object.Instantiate(prefab);
+		go.transform.SetParent(parent.transform, false);
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
+		go.layer = parent.layer;
+		return go;
 	}
 
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }

@@ -186,6 +186,7 @@ namespace UnityEngine
 				if (!i.owner.destroyed) Call(i.owner, i.method, null);
 			}
 			RunCoroutines(false);
+			Animation.Step(Time.deltaTime);
 			ForEachBehaviour(b => Call(b, "LateUpdate", null));
 			GUI.BeginFrame();
 			ForEachBehaviour(b => Call(b, "OnGUI", null));
