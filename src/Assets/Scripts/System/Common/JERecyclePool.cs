@@ -6,7 +6,7 @@ namespace Assets.Scripts.System.Common
 	/// <summary>
 	/// A pool of copies of one prefab. Create hands out a copy that is not in use (one is
 	/// instantiated only when all are in use) and, given a life time, takes it back after it by
-	/// deactivating it. A copy is in use while it is active.
+	/// deactivating it. A copy is in use while it is active; given as the prefab, it means its pool.
 	/// </summary>
 	public class JERecyclePool : MonoBehaviour
 	{
@@ -63,6 +63,9 @@ namespace Assets.Scripts.System.Common
 			{
 				item = (GameObject)Instantiate(prefab, position, rotation);
 				copies.Add(item);
+				// A copy's reference to its own prefab points at the copy (as JECoin's model does), so
+				// a copy given as the prefab stands for this pool.
+				pools[item] = this;
 			}
 			else
 			{
