@@ -30,6 +30,56 @@ public static class Globals
 		XPBonus
 	}
 
+	/// <summary>The kinds of point of interest, as bits of a mask.</summary>
+	public enum POIType
+	{
+		Door = 2,
+		ConstructionSite = 4
+	}
+
+	public enum POIStatus
+	{
+		NotStarted,
+		EnRoute,
+		Using,
+		Complete
+	}
+
+	public enum TargetType
+	{
+		Human,
+		Enemy
+	}
+
+	/// <summary>How a placed object blocks its squares: as a building, or as a wall.</summary>
+	public enum BlockAreaType
+	{
+		Building,
+		Wall
+	}
+
+	/// <summary>The size of a grid square in world units.</summary>
+	public const float GridSpacing = 1.0f;
+	public const float EPSILON = 0.01f;
+
+	/// <summary>The angle in degrees between two rotations.</summary>
+	public static float RotationDifference(Quaternion a, Quaternion b)
+	{
+		return Quaternion.Angle(a, b);
+	}
+
+	/// <summary>
+	/// The actor of an object: its own ActionBase, or the one its ReferenceBase points at.
+	/// </summary>
+	public static bool GetActionOnObject(GameObject holder, out ActionBase action)
+	{
+		action = holder.GetComponent<ActionBase>();
+		ReferenceBase reference = holder.GetComponent<ReferenceBase>();
+		if (action == null && reference != null)
+			action = reference.Actions;
+		return action != null;
+	}
+
 	static GameObject terrain;
 
 	/// <summary>The ground that SampleHeight measures.</summary>

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The health of an actor.
+/// </summary>
+public class HealthBase : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The attack of a human.
+/// </summary>
+public class HumanAttack : AttackBase
+{
+}
