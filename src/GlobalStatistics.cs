@@ -184,11 +184,34 @@ public static class GlobalStatistics
 	public static Dictionary<JEItem.UsableItems, JEItem> allItems = new Dictionary<JEItem.UsableItems, JEItem>();
 	public static JEItem[] selectedItems = new JEItem[3];
 	/// <summary>The HUD item buttons, by the way their items are used.</summary>
-	public static Dictionary<JEItem.UsageForm, JEGUIItemBinder> itemBinders = new Dictionary<JEItem.UsageForm, JEGUIItemBinder>();
+	public static Dictionary<JEItem.UsageForm, List<JEGUIItemBinder>> itemBinders = new Dictionary<JEItem.UsageForm, List<JEGUIItemBinder>>();
+	/// <summary>The weapons of the level by type, each registered by its SniperWeapon.</summary>
+	public static Dictionary<JEWeapon.Weapons, SniperWeapon> guiBinderWeapons = new Dictionary<JEWeapon.Weapons, SniperWeapon>();
+	public static Dictionary<JESkill.Skills, JEGUISkillBinder> guiBinderSkills = new Dictionary<JESkill.Skills, JEGUISkillBinder>();
 
 	public static void RegisterBinder(JEItem.UsageForm usage, JEGUIItemBinder binder)
 	{
-		itemBinders[usage] = binder;
+		if (!itemBinders.ContainsKey(usage))
+			itemBinders[usage] = new List<JEGUIItemBinder>();
+		itemBinders[usage].RemoveAll(b => b == null);
+		itemBinders[usage].Add(binder);
+	}
+
+	/// <summary>Shots fired and targets hit in this run.</summary>
+	public static int SniperShotsFired;
+	public static int TotalHits;
+
+	/// <summary>Shots fired in all runs.</summary>
+	public static int AllSniperShotsFired
+	{
+		get { return JEDataAccess.GetInt("AllSniperShotsFired", 0); }
+		set { JEDataAccess.SetInt("AllSniperShotsFired", value); }
+	}
+
+	public static int AllSniperShotHits
+	{
+		get { return JEDataAccess.GetInt("AllSniperShotHits", 0); }
+		set { JEDataAccess.SetInt("AllSniperShotHits", value); }
 	}
 
 	/// <summary>
@@ -203,7 +226,10 @@ public static class GlobalStatistics
 		return true;
 	}
 
-	/// <summary>Items not in a slot get nothing to use on this level.</summary>
+	/// <summary>
+	/// Items not in a slot get nothing to use on this level; the selected ones go to the HUD's
+	/// item thrower, each on a free item button for its usage, which is shown.
+	/// </summary>
 	public static void DisableAllNonSelectedItems()
 	{
 		foreach (JEItem item in allItems.Values)
@@ -211,5 +237,26 @@ public static class GlobalStatistics
 			if (System.Array.IndexOf(selectedItems, item) < 0)
 				item.itemsOnLevel = 0;
 		}
+		SniperItemThrower thrower = SniperItemThrower.currentThrower;
+		if (thrower == null)
+			return;
+		foreach (JEItem item in selectedItems)
+		{
+			List<JEGUIItemBinder> binders;
+			if (item == null || !itemBinders.TryGetValue(item.usage, out binders))
+				continue;
+			JEGUIItemBinder binder = binders.Find(b => b != null && !thrower.guiItemBinder.Contains(b));
+			if (binder == null)
+				continue;
+			thrower.itemsBound.Add(item);
+			thrower.itemsToThrow.Add(item.throwItem);
+			thrower.itemNbrLabel.Add(binder.itemNbrLabel);
+			thrower.itemButtonSelection.Add(binder.itemButtonSelection);
+			thrower.guiItemBinder.Add(binder);
+			binder.item = item.itemType;
+			binder.itemButtonSelection.OnFullButtonClick += thrower.OnThrowItemClicked;
+			binder.gameObject.SetActive(true);
+		}
+		thrower.ConnectSelected();
 	}
 }

@@ -68,6 +68,18 @@ public static class Globals
 		return Quaternion.Angle(a, b);
 	}
 
+	/// <summary>The turn (degrees) around the vertical that takes from to the heading of to.</summary>
+	public static float RotationDifferenceSignedX(Quaternion from, Quaternion to)
+	{
+		return Mathf.DeltaAngle(from.eulerAngles.y, to.eulerAngles.y);
+	}
+
+	/// <summary>The tilt (degrees, up positive) that takes from to the pitch of to.</summary>
+	public static float RotationDifferenceSignedY(Quaternion from, Quaternion to)
+	{
+		return Mathf.DeltaAngle(to.eulerAngles.x, from.eulerAngles.x);
+	}
+
 	/// <summary>
 	/// The actor of an object: its own ActionBase, or the one its ReferenceBase points at.
 	/// </summary>
@@ -93,6 +105,12 @@ public static class Globals
 	/// straight below a point far above, or the ground object's own height where none is hit.
 	/// Without a registered ground it is 0.
 	/// </summary>
+	/// <summary>Puts the position on the ground, offset above it.</summary>
+	public static void UpdateHeight(ref Vector3 position, float offset)
+	{
+		position.y = SampleHeight(position) + offset;
+	}
+
 	public static float SampleHeight(Vector3 position)
 	{
 		if (terrain == null)

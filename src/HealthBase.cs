@@ -1,8 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The health of an actor.
+/// The health of an actor. Damage takes from CurrentHealth; when nothing is left the actor
+/// dies through its ActionBase, once.
 /// </summary>
 public class HealthBase : MonoBehaviour
 {
+	public float MaxHealth = 1.0f;
+	public float CurrentHealth = 1.0f;
+
+	public bool IsDead
+	{
+		get { return CurrentHealth <= 0.0f; }
+	}
+
+	public void Damage(float damage)
+	{
+		if (IsDead)
+			return;
+		CurrentHealth -= damage;
+		ActionBase action;
+		if (IsDead && Globals.GetActionOnObject(gameObject, out action))
+			action.OnDeath(-CurrentHealth);
+	}
 }

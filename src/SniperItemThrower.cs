@@ -105,10 +105,10 @@ public class SniperItemThrower : MonoBehaviour
 
         if (guiDragThrowButton != null)
         {
-            guiDragThrowButton.ZeroOffsetOnFirstTouch(false);
+            guiDragThrowButton.ZeroOffsetOnFirstTouch(false, false);
             if (!forwardFacingAiming)
             {
-                guiDragThrowButton.ZeroOffsetOnFirstTouch(false);
+                guiDragThrowButton.ZeroOffsetOnFirstTouch(false, false);
             }
         }
 
@@ -131,7 +131,7 @@ public class SniperItemThrower : MonoBehaviour
         //For each item of grenaidwhatever
         for (int i = 0; i < itemButtonSelection.Count; i++)
         {
-            itemButtonSelection[i].ZeroOffsetOnFirstTouch(false);
+            itemButtonSelection[i].ZeroOffsetOnFirstTouch(false, false);
         }
     }
 
@@ -389,7 +389,7 @@ public class SniperItemThrower : MonoBehaviour
                     }
                     else
                     {
-                        guiDragThrowButton.ZeroOffsetOnFirstTouch(false);
+                        guiDragThrowButton.ZeroOffsetOnFirstTouch(false, false);
                         float currentTouchY = guiDragThrowButton.currentTouchPos.y;
                         resultRay = null;
 

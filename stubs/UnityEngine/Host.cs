@@ -79,6 +79,11 @@ namespace UnityEngine
 		/// <summary>What the immediate-mode GUI drew in the last frame.</summary>
 		public static IReadOnlyList<(string kind, Rect rect, string text, Texture texture, Color color)> Drawn { get { return GUI.drawn; } }
 
+		/// <summary>The touches on the screen during the next frames (none when empty).</summary>
+		public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
+
+		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
+
 		public static void SetKey(KeyCode key, bool pressed) { Input.Set(key, pressed); }
 
 		public static void SetMouseButton(int button, bool pressed) { Input.Set(KeyCode.Mouse0 + button, pressed); }

@@ -12,11 +12,43 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2
 	}
 
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public float deltaTime;
+		public TouchPhase phase;
+	}
+
+	/// <summary>The device's gyroscope as the host sets it.</summary>
+	public class Gyroscope
+	{
+		public bool enabled;
+		public Quaternion attitude = Quaternion.identity;
+		public Vector3 rotationRate;
+		public Vector3 rotationRateUnbiased;
+	}
+
+	public static class Cursor
+	{
+		public static bool visible = true;
+	}
+
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
 	public static class Input
 	{
 		public static DeviceOrientation deviceOrientation { get; internal set; }
+		public static Vector3 acceleration { get; internal set; }
+		public static Gyroscope gyro { get; private set; } = new Gyroscope();
+		internal static Touch[] touches = new Touch[0];
+
+		public static int touchCount { get { return touches.Length; } }
+
+		public static Touch GetTouch(int index) { return touches[index]; }
 
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -43,6 +75,10 @@ namespace UnityEngine
 			EndOfFrame();
 			mousePosition = Vector3.zero;
 			deviceOrientation = DeviceOrientation.Unknown;
+			acceleration = Vector3.zero;
+			gyro = new Gyroscope();
+			touches = new Touch[0];
+			Cursor.visible = true;
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }

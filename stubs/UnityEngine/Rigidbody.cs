@@ -1,5 +1,8 @@
 // Stand-in for UnityEngine.Rigidbody: velocity integrated with gravity each frame unless the body
-// is kinematic or asleep.
+// is kinematic or asleep; a moving body with a solid collider stops where it meets another solid
+// collider (no bounce), and its spin is kept but not simulated.
+using System.Linq;
+
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
@@ -9,6 +12,7 @@ namespace UnityEngine
 		Vector3 velocityField;
 		bool sleeping;
 
+		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
@@ -41,11 +45,33 @@ namespace UnityEngine
 			}
 		}
 
+		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		{
+			angularVelocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? torque / (mode == ForceMode.Impulse ? mass : 1f) : torque * Time.deltaTime;
+		}
+
 		internal void Integrate(float dt)
 		{
 			if (isKinematic || sleeping || destroyed || !gameObject.activeInHierarchy) return;
 			if (useGravity) velocityField += Physics.gravity * dt;
-			transform.position += velocityField * dt;
+			Vector3 step = velocityField * dt;
+			Collider own = GetComponentsInChildren<Collider>().FirstOrDefault(c => c.Live && !c.isTrigger);
+			if (own != null && step != Vector3.zero)
+			{
+				// How far the body reaches ahead of its centre, then a cast of the move against the
+				// other solid colliders.
+				Vector3 center = own.WorldCenter, direction = step.normalized;
+				float reach = 1000f - own.Cast(new Ray(center + direction * 1000f, -direction));
+				Ray move = new Ray(center, direction);
+				foreach (RaycastHit hit in Physics.RaycastAll(move, step.magnitude + reach))
+				{
+					if (hit.collider.isTrigger || hit.collider.transform.IsChildOf(transform) || transform.IsChildOf(hit.collider.transform)) continue;
+					transform.position += direction * Mathf.Max(0f, hit.distance - reach);
+					velocityField = Vector3.zero;
+					return;
+				}
+			}
+			transform.position += step;
 		}
 	}
 }

@@ -22,6 +22,7 @@ namespace UnityEngine
 		public static bool autorotateToLandscapeRight = true;
 		public static ScreenOrientation orientation = ScreenOrientation.Unknown;
 		public static int sleepTimeout;
+		public static bool lockCursor;
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
@@ -38,6 +39,7 @@ namespace UnityEngine
 			autorotateToPortrait = autorotateToPortraitUpsideDown = autorotateToLandscapeLeft = autorotateToLandscapeRight = true;
 			orientation = ScreenOrientation.Unknown;
 			sleepTimeout = 0;
+			lockCursor = false;
 		}
 	}
 }
