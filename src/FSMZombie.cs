@@ -26,7 +26,8 @@ public class FSMZombie : MonoBehaviour, IFSMSystem {
     //make State Machine
 	private void MakeFSM()
     {
-
+        fsm = new FSMSystem();
+        fsm.AddState(new FSMAttackingState());
     }
 
 }

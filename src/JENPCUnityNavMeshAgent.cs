@@ -22,7 +22,7 @@ public class JENPCUnityNavMeshAgent : IJEMovement {
     private bool moving = false;
 
     private bool hasPath = false;
-    private bool hasTriggeredFinished = false;
+    private bool hasTriggeredFinished = true;
 
 
     void Start()
@@ -79,6 +79,7 @@ public class JENPCUnityNavMeshAgent : IJEMovement {
                 GoalReachedEvent();
             }
             hasPath = false;
+            hasTriggeredFinished = true;
             return true;
         }
         else if(hasPath)
@@ -131,6 +132,7 @@ public class JENPCUnityNavMeshAgent : IJEMovement {
             // SetGoal again before this returns.
             OnArrival();
             hasPath = false;
+            hasTriggeredFinished = true;
         }
 
     }

@@ -178,6 +178,7 @@ namespace UnityEngine
 				if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", null); }
 			ForEachBehaviour(b => Call(b, "FixedUpdate", null));
 			Physics.Step(Time.deltaTime);
+			NavMeshAgent.Step(Time.deltaTime);
 			ForEachBehaviour(b => Call(b, "Update", null));
 			foreach (Invocation i in invokes.ToArray())
 			{
