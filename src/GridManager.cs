@@ -166,10 +166,11 @@ public class GridManager : MonoBehaviour
 			square.walls.Remove(identifier);
 	}
 
+	/// <summary>Puts the spot on its square; a spot already there is not added twice.</summary>
 	public void AddAttackLocation(ActionBase.AttackLocation location)
 	{
 		GridSquare square;
-		if (GetSquare(location.Position, out square))
+		if (GetSquare(location.Position, out square) && !square.attackLocations.Contains(location))
 			square.attackLocations.Add(location);
 	}
 
