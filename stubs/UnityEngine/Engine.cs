@@ -87,7 +87,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Hierarchy(root).ToArray())
 			{
-				if (!go.activeSelf || go.destroyed) continue;
+				if ((go != root && !go.activeSelf) || go.destroyed) continue;
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is Behaviour b) || b.destroyed) continue;
