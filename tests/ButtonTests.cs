@@ -1,0 +1,168 @@
+using UnityEngine;
+using Xunit;
+
+public class ButtonTests : EngineTest
+{
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ClickAlternatesOnClickAndOnSecondClick(bool doReset)
+	{
+		var b = Create<ButtonClicked>();
+		b.doReset = doReset;
+		b.onClick = Trig();
+		b.onSecondClick = Trig();
+		if (doReset)
+		{
+			b.onClick.OnTrigger(true);
+			b.onSecondClick.OnTrigger(true);
+		}
+		Click(b);
+		Assert.Equal(!doReset, On(b.onClick));
+		Assert.Equal(doReset, On(b.onSecondClick));
+		Click(b);
+		Assert.Equal(!doReset, On(b.onSecondClick));
+	}
+
+	[Fact]
+	public void GroupBlocksClicksForItsFrames()
+	{
+		ButtonClicked a = Create<ButtonClicked>(), b = Create<ButtonClicked>();
+		a.groupOwner = b.groupOwner = Create<ButtonClickedGroup>();
+		Click(a);
+		Host.Steps(2);
+		Click(b);
+		Assert.True(a.isClicked);
+		Assert.False(b.isClicked);
+		Host.Step();
+		Click(b);
+		Assert.True(b.isClicked);
+	}
+
+	[Fact]
+	public void PressAndReleaseFireTheirTriggers()
+	{
+		var b = Create<ButtonClicked>();
+		b.onPress = Trig();
+		b.onRelease = Trig();
+		UICamera.currentTouch = new UICamera.MouseOrTouch { pos = new Vector2(3, 4), delta = new Vector2(4, 2) };
+		b.SendMessage("OnPress", true);
+		Assert.True(b.isPushed && On(b.onPress));
+		Host.Step();
+		Assert.Equal(new Vector2(7, 6), b.currentTouchPos);
+		b.SendMessage("OnPress", false);
+		Assert.False(On(b.onRelease));
+		Host.Step();
+		Assert.True(On(b.onRelease));
+	}
+
+	[Fact]
+	public void EscapeAndClickKeyClickButtons()
+	{
+		ButtonClicked.buttonActivationList.Clear();
+		var first = Make<ButtonClicked>(b => b.reactOnBackButton = true);
+		var last = Make<ButtonClicked>(b => b.reactOnBackButton = true);
+		var keyed = Create<ButtonClicked>();
+		keyed.clickTrigger = KeyCode.Space;
+		Host.Step();
+		Host.SetKey(KeyCode.Escape, true);
+		Host.SetKey(KeyCode.Space, true);
+		Host.Step();
+		Assert.True(last.isClicked);
+		Assert.False(first.isClicked || keyed.isClicked);
+		last.gameObject.SetActive(false);
+		Host.SetKey(KeyCode.Escape, false);
+		Host.SetKey(KeyCode.Space, false);
+		Host.Step();
+		Assert.True(keyed.isClicked);
+		Host.SetKey(KeyCode.Escape, true);
+		Host.Step();
+		Assert.True(first.isClicked);
+	}
+
+	[Fact]
+	public void RecordAndBackButtonsWalkTheHistory()
+	{
+		ButtonClicked.buttonActivationList.Clear();
+		JERecordButton a = Create<JERecordButton>(), b = Create<JERecordButton>();
+		a.onClick = Trig();
+		b.onClick = Trig();
+		a.OnlyBackIfLastRecorded = true;
+		int handled = 0;
+		a.OnFullButtonClick += (s, c) => handled++;
+		Make<ButtonClicked>(x => x.reactOnBackButton = true).gameObject.AddComponent<JEBackButton>();
+		Click(a);
+		Click(b);
+		Assert.False(On(a.onClick));
+		Assert.True(On(b.onClick));
+		Host.Step();
+		Host.SetKey(KeyCode.Escape, true);
+		Host.Step();
+		Assert.True(On(a.onClick));
+		Assert.False(On(b.onClick));
+		Click(a);
+		Assert.False(On(a.onClick));
+		Assert.Equal(0, handled);
+	}
+
+	[Theory]
+	[InlineData(100, 0, true)]
+	[InlineData(99, 99, false)]
+	public void BuyNeedsTheCost(int coins, int left, bool bought)
+	{
+		GlobalStatistics.AllaMynt = coins;
+		var buy = Create<JEDrawMoneyOnClick>();
+		buy.buyButton = Create<ButtonClicked>();
+		buy.success = Trig();
+		buy.failed = Trig();
+		Host.Step();
+		Click(buy.buyButton);
+		Assert.Equal(left, GlobalStatistics.AllaMynt);
+		Assert.Equal(bought, On(buy.success));
+		Assert.Equal(!bought, On(buy.failed));
+	}
+
+	[Fact]
+	public void CutSceneCompletesOnItsButton()
+	{
+		var cut = Create<JECutSceneByButtonClick>();
+		cut.onStart = Trig();
+		cut.onComplete = Trig();
+		cut.reactOn = Create<ButtonClicked>();
+		Host.Step();
+		Assert.True(On(cut.onStart));
+		Assert.False(On(cut.onComplete));
+		Click(cut.reactOn);
+		Host.Step();
+		Assert.True(On(cut.onComplete));
+		cut.onComplete.ResetTrigger();
+		Host.Step();
+		Assert.False(On(cut.onComplete));
+	}
+
+	[Fact]
+	public void RunnerSpeedsUpJumpsAndKeepsToTheGround()
+	{
+		var run = Create<JERunningManController>();
+		run.runningMan = run.gameObject;
+		run.gameObject.AddComponent<Animation>().AddClip(run.runClip = new AnimationClip { name = "run" }, "run");
+		run.body = run.gameObject.AddComponent<Rigidbody>();
+		run.body.useGravity = false;
+		run.buttonJump = Create<ButtonClicked>();
+		run.startSpeed = 0.1f;
+		run.speedIncrease = 3f;
+		run.topSpeed = 0.4f;
+		Host.Step();
+		run.transform.position = new Vector3(0.1f, -5f, 0f);
+		Host.Step();
+		Assert.Equal(1.5f, run.transform.position.y);
+		Click(run.buttonJump);
+		Host.Step();
+		Host.Step(1f);
+		Assert.Equal(1f, run.transform.position.x, 4);
+		Assert.Equal(0.2f, run.GetComponent<Animation>()["run"].speed, 4);
+		run.transform.position = new Vector3(0f, -10f, 0f);
+		Host.Steps(2);
+		Assert.Equal(100f, run.body.velocity.y);
+	}
+}
