@@ -122,6 +122,17 @@ public class ActionBase : MonoBehaviour
 	public List<POILocation> poiLocations = new List<POILocation>();
 	/// <summary>The POI types (a mask of Globals.POIType) this actor uses.</summary>
 	public int interactsWithPOITypes;
+	/// <summary>What the actor is as a target, and the score of killing it.</summary>
+	public Globals.TargetType targetType = Globals.TargetType.Enemy;
+	public Globals.TargetExactType exactType;
+	public int score;
+	Globals.DeathType deathType;
+
+	/// <summary>How the actor is dying, for the kill it registers.</summary>
+	public void SetDeathType(Globals.DeathType type)
+	{
+		deathType = type;
+	}
 
 	public event Notification OnDeathEvent;
 	public event DestroyNotification OnDeathEventDestroy;
@@ -193,9 +204,21 @@ public class ActionBase : MonoBehaviour
 		return false;
 	}
 
-	/// <summary>What every death does: the actor leaves the grid and its attack spots go.</summary>
+	/// <summary>
+	/// What every death does: the kill is registered for the results (unless its death type says
+	/// not to), the actor leaves the grid and its attack spots go.
+	/// </summary>
 	public void DoDeathActions()
 	{
+		if (deathType != Globals.DeathType.DontRegister)
+		{
+			GlobalStatistics.DeathDescriptor kill = new GlobalStatistics.DeathDescriptor();
+			kill.targetType = targetType;
+			kill.exactType = exactType;
+			kill.deathType = deathType;
+			kill.score = score;
+			GlobalStatistics.DeathDescGroup.descriptors.Add(kill);
+		}
 		RemoveAttackLocationsOnGrid();
 		if (GridManager.Singleton != null)
 			GridManager.Singleton.RemoveGameObjectFromGrid(gameObject);

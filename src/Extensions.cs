@@ -10,4 +10,18 @@ public static class Extensions
 	{
 		return curve.length == 0 ? 0.0f : curve.keys[curve.length - 1].time;
 	}
+
+	/// <summary>The first descendant (depth first) with the name, or null.</summary>
+	public static Transform Search(this Transform parent, string name)
+	{
+		foreach (Transform child in parent)
+		{
+			if (child.name == name)
+				return child;
+			Transform found = child.Search(name);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
 }

@@ -96,10 +96,43 @@ public static class GlobalStatistics
 	public static JELevelData CurrentLevel;
 	public static JELevelListManager levelList;
 
+	/// <summary>The coins; what is added counts as collected, what is taken as spent.</summary>
 	public static int AllaMynt
 	{
 		get { return JEDataAccess.GetInt("PlayerCoins", 0); }
-		set { JEDataAccess.SetInt("PlayerCoins", value); }
+		set
+		{
+			int change = value - AllaMynt;
+			if (change > 0)
+				AllCollectedCoins += change;
+			else
+				AllSpentCoins -= change;
+			JEDataAccess.SetInt("PlayerCoins", value);
+		}
+	}
+
+	public static int AllCollectedCoins
+	{
+		get { return JEDataAccess.GetInt("AllCollectedCoins", 0); }
+		set { JEDataAccess.SetInt("AllCollectedCoins", value); }
+	}
+
+	public static int AllSpentCoins
+	{
+		get { return JEDataAccess.GetInt("AllSpentCoins", 0); }
+		set { JEDataAccess.SetInt("AllSpentCoins", value); }
+	}
+
+	public static int AllLevelsCompleted
+	{
+		get { return JEDataAccess.GetInt("AllLevelsCompleted", 0); }
+		set { JEDataAccess.SetInt("AllLevelsCompleted", value); }
+	}
+
+	public static int AllLevelsGameOver
+	{
+		get { return JEDataAccess.GetInt("AllLevelsGameOver", 0); }
+		set { JEDataAccess.SetInt("AllLevelsGameOver", value); }
 	}
 
 	public static int CurrentXp
@@ -158,6 +191,85 @@ public static class GlobalStatistics
 		{
 			CurrentXpLevelReq = levelShifts[level];
 			level++;
+		}
+	}
+
+	/// <summary>The XP the next level starts at (the current level's own at the highest level).</summary>
+	public static int RequiredXPForNextLevel()
+	{
+		return level < levelShifts.Length ? levelShifts[level] : CurrentXpLevelReq;
+	}
+
+	/// <summary>How far the XP has come from the current level's start to the next, 0 to 1.</summary>
+	public static float XpLevelFactor()
+	{
+		int span = RequiredXPForNextLevel() - CurrentXpLevelReq;
+		return span > 0 ? Mathf.Clamp01((float)(CurrentXp - CurrentXpLevelReq) / span) : 1.0f;
+	}
+
+	/// <summary>Tells the level-up manager of each level reached since the given XP.</summary>
+	public static void TriggerLevelChanges(int lastXp)
+	{
+		int lastLevel = 0;
+		while (lastLevel < levelShifts.Length && lastXp >= levelShifts[lastLevel])
+			lastLevel++;
+		for (int reached = lastLevel + 1; reached <= level; reached++)
+		{
+			if (JEGUILevelUpManager.manager != null)
+				JEGUILevelUpManager.manager.LevelReached(reached);
+		}
+	}
+
+	/// <summary>
+	/// A level (not a menu) starts: it becomes the current level with its saved progress, and the
+	/// run's shots, hits and kills start from nothing.
+	/// </summary>
+	public static void OnLevelLoad(string levelName, bool isMenu)
+	{
+		CurrentLevel = isMenu ? null : new JELevelData(levelName);
+		SniperShotsFired = 0;
+		TotalHits = 0;
+		HitDescriptors.Clear();
+		DeathDescGroup.descriptors.Clear();
+	}
+
+	/// <summary>Writes the saved progress out.</summary>
+	public static void WriteLevelFile()
+	{
+		JEDataAccess.Save();
+	}
+
+	/// <summary>A kill of the run: what was killed, how, and its score.</summary>
+	public class DeathDescriptor
+	{
+		public Globals.TargetType targetType;
+		public Globals.TargetExactType exactType;
+		public Globals.DeathType deathType;
+		public int score;
+	}
+
+	/// <summary>A hit of the run and its score.</summary>
+	public class HitDescriptor
+	{
+		public int score;
+	}
+
+	public static List<HitDescriptor> HitDescriptors = new List<HitDescriptor>();
+
+	/// <summary>The kills of the run.</summary>
+	public static class DeathDescGroup
+	{
+		public static List<DeathDescriptor> descriptors = new List<DeathDescriptor>();
+
+		/// <summary>
+		/// The kills of the target type with the exact type and death type; with noneMatchesAll,
+		/// None for either matches every kind.
+		/// </summary>
+		public static List<DeathDescriptor> LookUpDescriptors(Globals.TargetType targetType, Globals.TargetExactType exactType, Globals.DeathType deathType, bool noneMatchesAll)
+		{
+			return descriptors.FindAll(d => d.targetType == targetType
+				&& (d.exactType == exactType || (noneMatchesAll && exactType == Globals.TargetExactType.None))
+				&& (d.deathType == deathType || (noneMatchesAll && deathType == Globals.DeathType.None)));
 		}
 	}
 

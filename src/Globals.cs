@@ -51,6 +51,35 @@ public static class Globals
 		Enemy
 	}
 
+	/// <summary>The exact kind of a target, for the results.</summary>
+	public enum TargetExactType
+	{
+		None,
+		ZombieSmall,
+		ZombieMedium,
+		ZombieLarge
+	}
+
+	/// <summary>How a target died; DontRegister keeps the death out of the results.</summary>
+	public enum DeathType
+	{
+		None,
+		DontRegister,
+		Shot
+	}
+
+	public enum TimeFormat
+	{
+		MMSS
+	}
+
+	/// <summary>The seconds as text in the format, e.g. 75 seconds as "01:15" (MMSS).</summary>
+	public static string TimeToFormat(float seconds, TimeFormat format)
+	{
+		int whole = (int)seconds;
+		return (whole / 60).ToString("00") + ":" + (whole % 60).ToString("00");
+	}
+
 	/// <summary>How a placed object blocks its squares: as a building, or as a wall.</summary>
 	public enum BlockAreaType
 	{
@@ -93,11 +122,19 @@ public static class Globals
 	}
 
 	static GameObject terrain;
+	static Collider[] terrainColliders;
 
 	/// <summary>The ground that SampleHeight measures.</summary>
 	public static void RegisterTerrain(GameObject ground)
 	{
 		terrain = ground;
+		terrainColliders = null;
+	}
+
+	/// <summary>Takes the ground's colliders once for the level, instead of on every SampleHeight.</summary>
+	public static void PreCalculateTerrainMesh()
+	{
+		terrainColliders = terrain != null ? terrain.GetComponentsInChildren<Collider>() : null;
 	}
 
 	/// <summary>
@@ -117,7 +154,7 @@ public static class Globals
 			return 0.0f;
 		float height = float.NegativeInfinity;
 		Ray down = new Ray(new Vector3(position.x, 100000.0f, position.z), Vector3.down);
-		foreach (Collider ground in terrain.GetComponentsInChildren<Collider>())
+		foreach (Collider ground in terrainColliders ?? terrain.GetComponentsInChildren<Collider>())
 		{
 			RaycastHit hit;
 			if (ground.Raycast(down, out hit, float.PositiveInfinity))

@@ -8,6 +8,8 @@ public class HealthBase : MonoBehaviour
 {
 	public float MaxHealth = 1.0f;
 	public float CurrentHealth = 1.0f;
+	/// <summary>The score of a hit on it, for the results' hit bonus.</summary>
+	public int hitScore;
 
 	public bool IsDead
 	{

@@ -37,6 +37,7 @@ public class JELevelMenuCard : MonoBehaviour {
         isCompleted = levelData.LevelCompleted;
 
         if (leaderboardButton != null) {
+            leaderboardButton.OnFullButtonClick -= new ButtonClicked.NotificationStatus(LeaderboardClicked);
             leaderboardButton.OnFullButtonClick += new ButtonClicked.NotificationStatus(LeaderboardClicked);
 
         }

@@ -98,6 +98,12 @@ public class SniperScope : MonoBehaviour
 				continue;
 			GlobalStatistics.TotalHits++;
 			GlobalStatistics.AllSniperShotHits++;
+			GlobalStatistics.HitDescriptor hitDescriptor = new GlobalStatistics.HitDescriptor();
+			hitDescriptor.score = health.hitScore;
+			GlobalStatistics.HitDescriptors.Add(hitDescriptor);
+			ActionBase action;
+			if (Globals.GetActionOnObject(health.gameObject, out action))
+				action.SetDeathType(Globals.DeathType.Shot);
 			health.Damage(damage);
 		}
 	}

@@ -166,7 +166,7 @@ public class LoadoutTests : EngineTest
 			b.itemNbrLabel = Create<UILabel>();
 			b.itemButtonSelection = Create<ButtonClicked>();
 		});
-		Assert.Same(binder, GlobalStatistics.itemBinders[Item.UsageForm.ThrowArc]);
+		Assert.Contains(binder, GlobalStatistics.itemBinders[Item.UsageForm.ThrowArc]);
 		Assert.False(binder.gameObject.activeSelf);
 	}
 }

@@ -18,5 +18,7 @@ namespace GooglePlayGames
 			Social.Active = Instance;
 			return Instance;
 		}
+
+		public void ShowLeaderboardUI(string leaderboardId) { leaderboardsShown.Add(leaderboardId); }
 	}
 }

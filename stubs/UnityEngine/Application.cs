@@ -45,6 +45,10 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string name) { return Queue(levels.IndexOf(name), false, 0, name); }
 
+		public static void LoadLevelAdditive(string name) { Queue(levels.IndexOf(name), true, 3, name); }
+
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Queue(levels.IndexOf(name), true, 0, name); }
+
 		static AsyncOperation Queue(int index, bool additive, int frames, string name = null)
 		{
 			if (index < 0 || index >= levels.Count)

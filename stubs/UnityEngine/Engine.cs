@@ -75,19 +75,22 @@ namespace UnityEngine
 			if (b.enabledField && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable", null);
 		}
 
-		static IEnumerable<GameObject> Hierarchy(GameObject root)
+		// The object and its descendants; with activeOnly, children that are themselves inactive are
+		// left out with everything below them.
+		static IEnumerable<GameObject> Hierarchy(GameObject root, bool activeOnly = false)
 		{
 			yield return root;
 			foreach (Transform child in root.transform.children.ToArray())
-				foreach (GameObject go in Hierarchy(child.gameObject)) yield return go;
+				if (!activeOnly || child.gameObject.activeSelf)
+					foreach (GameObject go in Hierarchy(child.gameObject, activeOnly)) yield return go;
 		}
 
 		// Sends Awake, OnEnable or OnDisable down a hierarchy whose activeInHierarchy just changed.
 		internal static void ActiveChanged(GameObject root, bool nowActive)
 		{
-			foreach (GameObject go in Hierarchy(root).ToArray())
+			foreach (GameObject go in Hierarchy(root, true).ToArray())
 			{
-				if ((go != root && !go.activeSelf) || go.destroyed) continue;
+				if (go.destroyed) continue;
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is Behaviour b) || b.destroyed) continue;

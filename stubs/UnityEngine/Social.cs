@@ -18,6 +18,7 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		void ReportScore(long score, string board, Action<bool> callback);
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void ShowLeaderboardUI();
 	}
 
 	/// <summary>The engine's local platform: what was reported stays in memory.</summary>
@@ -25,6 +26,8 @@ namespace UnityEngine.SocialPlatforms
 	{
 		public readonly Dictionary<string, List<long>> scores = new Dictionary<string, List<long>>();
 		public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
+		/// <summary>The leaderboards the player was shown, "" for all of them.</summary>
+		public readonly List<string> leaderboardsShown = new List<string>();
 
 		public ILocalUser localUser { get { return this; } }
 		public bool authenticated { get; protected set; }
@@ -51,6 +54,8 @@ namespace UnityEngine.SocialPlatforms
 			if (authenticated) achievements[achievementID] = progress;
 			callback?.Invoke(authenticated);
 		}
+
+		public void ShowLeaderboardUI() { leaderboardsShown.Add(""); }
 	}
 }
 
@@ -67,5 +72,7 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
+
+		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 	}
 }

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A trigger of the scene that the game's systems reach by name: each registers itself in
+/// receivers when it wakes.
+/// </summary>
+public class JESystemTriggerReceiver : MonoBehaviour
+{
+	public static Dictionary<string, JESystemTriggerReceiver> receivers = new Dictionary<string, JESystemTriggerReceiver>();
+
+	public OnTriggerInteraction onReceived;
+
+	void Awake()
+	{
+		receivers[gameObject.name] = this;
+	}
+}
