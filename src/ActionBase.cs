@@ -205,8 +205,8 @@ public class ActionBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// What every death does: the kill is registered for the results (unless its death type says
-	/// not to), the actor leaves the grid and its attack spots go.
+	/// What every death does: the kill is registered for the results and the kills of all runs
+	/// (unless its death type says not to), the actor leaves the grid and its attack spots go.
 	/// </summary>
 	public void DoDeathActions()
 	{
@@ -218,6 +218,7 @@ public class ActionBase : MonoBehaviour
 			kill.deathType = deathType;
 			kill.score = score;
 			GlobalStatistics.DeathDescGroup.descriptors.Add(kill);
+			GlobalStatistics.AddKill(exactType);
 		}
 		RemoveAttackLocationsOnGrid();
 		if (GridManager.Singleton != null)

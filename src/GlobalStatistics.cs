@@ -160,6 +160,45 @@ public static class GlobalStatistics
 		return JEDataAccess.GetInt("talent" + talent.ToString(), 0);
 	}
 
+	/// <summary>The save section: every talent's level.</summary>
+	public static int SerializeTalents(byte[] data, int startPos)
+	{
+		return JEDataSerialization.SerializeSaved(data, startPos, "talent", typeof(Globals.Talents));
+	}
+
+	public static int DeserializeTalents(byte[] data, int startPos)
+	{
+		return JEDataSerialization.DeserializeSaved(data, startPos, "talent", typeof(Globals.Talents));
+	}
+
+	/// <summary>The kills of all runs of one exact kind of target.</summary>
+	public static int Kills(Globals.TargetExactType exactType)
+	{
+		return JEDataAccess.GetInt("kills" + exactType.ToString(), 0);
+	}
+
+	public static void AddKill(Globals.TargetExactType exactType)
+	{
+		JEDataAccess.SetInt("kills" + exactType.ToString(), Kills(exactType) + 1);
+	}
+
+	/// <summary>
+	/// The save section of the kills of all runs by exact kind, written in one go from
+	/// sectionStart: refPos ends past the last kind, totalFound counts the kinds written.
+	/// </summary>
+	public static int SerializeKills(byte[] data, int startPos, int sectionStart, ref int refPos, ref int totalFound, out bool completed)
+	{
+		startPos = JEDataSerialization.SerializeSaved(data, sectionStart, "kills", typeof(Globals.TargetExactType));
+		refPos = totalFound = System.Enum.GetNames(typeof(Globals.TargetExactType)).Length;
+		completed = true;
+		return startPos;
+	}
+
+	public static int DeserializeKills(byte[] data, int startPos)
+	{
+		return JEDataSerialization.DeserializeSaved(data, startPos, "kills", typeof(Globals.TargetExactType));
+	}
+
 	/// <summary>Seconds played in all levels.</summary>
 	public static int AllGameTime
 	{
@@ -181,7 +220,7 @@ public static class GlobalStatistics
 	/// <summary>
 	/// Works out the level for the saved XP; an xp above 0 becomes the saved XP first.
 	/// </summary>
-	public static void ReadLevelFile(int xp = 0)
+	public static void ReadLevelFile(int xp)
 	{
 		if (xp > 0)
 			CurrentXp = xp;

@@ -80,6 +80,13 @@ public static class Globals
 		return (whole / 60).ToString("00") + ":" + (whole % 60).ToString("00");
 	}
 
+	/// <summary>The seconds left as hours, minutes and seconds, e.g. 3725 as "01:02:05".</summary>
+	public static string TimeLeftToString(float seconds)
+	{
+		int whole = Mathf.Max(0, (int)seconds);
+		return (whole / 3600).ToString("00") + ":" + (whole / 60 % 60).ToString("00") + ":" + (whole % 60).ToString("00");
+	}
+
 	/// <summary>How a placed object blocks its squares: as a building, or as a wall.</summary>
 	public enum BlockAreaType
 	{

@@ -1,3 +1,4 @@
+using Assets.Scripts.System.Security;
 using UnityEngine;
 
 /// <summary>
@@ -16,5 +17,17 @@ public class JEAppRate : MonoBehaviour
 			return;
 		TriggerRateNextMenu = false;
 		onRate.Trigger();
+	}
+
+	/// <summary>The save section: whether the next menu asks.</summary>
+	public static int Serialize(byte[] data, int startPos)
+	{
+		return JEDataSerialization.Serialize(data, startPos, TriggerRateNextMenu);
+	}
+
+	public static int Deserialize(byte[] data, int startPos)
+	{
+		TriggerRateNextMenu = JEDataSerialization.DeserializeBool(data, ref startPos);
+		return startPos;
 	}
 }

@@ -265,7 +265,7 @@ public class JECloudSaveLoad : MonoBehaviour
 			}
 		}
 		
-		private bool loadedClicked = false;
+		public bool loadedClicked = false;
 
 		private byte[] loadedData;
 		public bool dataOutOfSync;

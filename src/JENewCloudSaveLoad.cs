@@ -159,7 +159,7 @@ public class JENewCloudSaveLoad : MonoBehaviour
 	public static void WriteData(){
 		JEGameDataSerializer.DeserializeData(new  JEGameDataSerializer.CloudSaveLoadHolder(){completed = DataLoaded}, GetBytes(clouDataToWrite));
 		JEDataAccess.Save();
-		GlobalStatistics.ReadLevelFile();
+		GlobalStatistics.ReadLevelFile(0);
 		newerCloudSaveAvailable = false;
 		SetSaveDate();
 	}

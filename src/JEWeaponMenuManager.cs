@@ -20,6 +20,17 @@ public class JEWeaponMenuManager : MonoBehaviour
 		manager = this;
 	}
 
+	/// <summary>The save section: which weapons are bought.</summary>
+	public static int SerializeWeaponsBought(byte[] data, int startPos)
+	{
+		return JEDataSerialization.SerializeSaved(data, startPos, "weaponBought", typeof(GlobalStatistics.JEWeapon.Weapons));
+	}
+
+	public static int DeserializeWeaponsBought(byte[] data, int startPos)
+	{
+		return JEDataSerialization.DeserializeSaved(data, startPos, "weaponBought", typeof(GlobalStatistics.JEWeapon.Weapons));
+	}
+
 	public static bool WeaponBought(GlobalStatistics.JEWeapon.Weapons weapon)
 	{
 		return JEDataAccess.GetBool("weaponBought" + weapon.ToString(), false);

@@ -1,10 +1,22 @@
 // Stand-ins for UnityEngine's rendering parts, which hold their state and draw nothing: Renderer
-// (MeshRenderer, SkinnedMeshRenderer), Material, Texture, Light and ParticleSystem.
+// (MeshRenderer, SkinnedMeshRenderer), Material, Texture (Texture2D reads no pixels), Light and
+// ParticleSystem.
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
 		public int width, height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+
+		public void ReadPixels(Rect source, int destX, int destY) { }
 	}
 
 	public class Material : Object

@@ -1,3 +1,4 @@
+using Assets.Scripts.System.Security;
 using UnityEngine;
 
 namespace Assets.Scripts.Items
@@ -9,6 +10,17 @@ namespace Assets.Scripts.Items
 	public class JEItemBase : MonoBehaviour
 	{
 		public GlobalStatistics.JEItem item = new GlobalStatistics.JEItem();
+
+		/// <summary>The save section: the stock of every item (an item never stocked stays so).</summary>
+		public static int SerializeAllItems(byte[] data, int startPos)
+		{
+			return JEDataSerialization.SerializeSaved(data, startPos, "totItems", typeof(GlobalStatistics.JEItem.UsableItems), -1);
+		}
+
+		public static int DeserializeAllItems(byte[] data, int startPos)
+		{
+			return JEDataSerialization.DeserializeSaved(data, startPos, "totItems", typeof(GlobalStatistics.JEItem.UsableItems), -1);
+		}
 
 		void Awake()
 		{

@@ -33,5 +33,35 @@ namespace Assets.Scripts.System.Security
 		{
 			return data[startPos++] != 0;
 		}
+
+		/// <summary>
+		/// Writes how many values the enum has, then for each value the int saved under the prefix
+		/// and the value's name (missing when nothing is saved there; a bool counts as 1 or 0).
+		/// </summary>
+		public static int SerializeSaved(byte[] data, int startPos, string prefix, global::System.Type enumType, int missing = 0)
+		{
+			string[] names = global::System.Enum.GetNames(enumType);
+			startPos = Serialize(data, startPos, names.Length);
+			foreach (string name in names)
+				startPos = Serialize(data, startPos, JEDataAccess.GetInt(prefix + name, missing));
+			return startPos;
+		}
+
+		/// <summary>
+		/// Reads what SerializeSaved wrote back into the saved store; a value equal to missing is not
+		/// saved, and values beyond the enum's are read past.
+		/// </summary>
+		public static int DeserializeSaved(byte[] data, int startPos, string prefix, global::System.Type enumType, int missing = 0)
+		{
+			string[] names = global::System.Enum.GetNames(enumType);
+			int count = DeserializeInt(data, ref startPos);
+			for (int i = 0; i < count; i++)
+			{
+				int value = DeserializeInt(data, ref startPos);
+				if (i < names.Length && value != missing)
+					JEDataAccess.SetInt(prefix + names[i], value);
+			}
+			return startPos;
+		}
 	}
 }

@@ -1,0 +1,12 @@
+/// <summary>
+/// What the store sells.
+/// </summary>
+public class JESniperStore
+{
+	public enum AllPurchases
+	{
+		SmallCoinPack,
+		MediumCoinPack,
+		LargeCoinPack
+	}
+}
