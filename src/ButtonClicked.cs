@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.GUI.NGUI;
 using System.Collections.Generic;
 
 public class ButtonClicked : MonoBehaviour

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.GUI.NGUI;
 
 /// <summary>
 /// Tween the object's alpha.
