@@ -145,11 +145,15 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsInitOnly || field.IsNotSerialized) continue;
-					if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
-					field.SetValue(to, CopyValue(field.GetValue(from), map, 0));
+					if (Serialized(field)) field.SetValue(to, CopyValue(field.GetValue(from), map, 0));
 				}
 			}
+		}
+
+		// The fields the engine serializes: public or marked SerializeField, and not NonSerialized.
+		static bool Serialized(FieldInfo field)
+		{
+			return !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) && (field.IsPublic || field.IsDefined(typeof(SerializeField)));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
@@ -175,7 +179,7 @@ namespace UnityEngine
 			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			if (ctor != null) result = ctor.Invoke(null);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!field.IsInitOnly && !field.IsNotSerialized && (field.IsPublic || field.GetCustomAttribute<SerializeField>() != null))
+				if (Serialized(field))
 					field.SetValue(result, CopyValue(field.GetValue(value), map, depth + 1));
 			return result;
 		}
