@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application: levels by index and name, loaded at the end of the frame
-// (asynchronous loads over a few frames), with what each level holds built by the host.
+// (asynchronous loads over a few frames; plain loads asked for while a level loads follow it at
+// once), with what each level holds built by the host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,18 +64,24 @@ namespace UnityEngine
 
 		// At the end of each frame an asynchronous load advances by 0.3 up to 0.9, then activates
 		// once allowed; a plain load happens at the end of the frame it was asked in.
+		// Plain loads asked for while a level loads (by its objects' Awake) load right after it.
 		internal static void EndOfFrame()
 		{
-			foreach (AsyncOperation op in loads.ToArray())
+			AsyncOperation[] pending = loads.ToArray();
+			while (pending.Length > 0)
 			{
-				if (op.frames < 3) op.progress = Math.Min(0.9f, ++op.frames * 0.3f);
-				else if (op.allowSceneActivation)
+				foreach (AsyncOperation op in pending)
 				{
-					loads.Remove(op);
-					Load(op.level, op.additive);
-					op.progress = 1f;
-					op.isDone = true;
+					if (op.frames < 3) op.progress = Math.Min(0.9f, ++op.frames * 0.3f);
+					else if (op.allowSceneActivation)
+					{
+						loads.Remove(op);
+						Load(op.level, op.additive);
+						op.progress = 1f;
+						op.isDone = true;
+					}
 				}
+				pending = loads.Where(op => op.frames == 3 && !pending.Contains(op)).ToArray();
 			}
 		}
 
