@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A timer counted by its owner each frame: CheckAndUpdate counts the frame's time and tells
-/// whether the time has passed (and keeps telling so until Reset); a disabled timer never does.
+/// A timer counted by its owner each frame: CheckAndUpdate tells whether the time had passed
+/// before this frame (and keeps telling so until Reset), otherwise it counts the frame's time, so
+/// the frame that reaches the time still sees Factor 1 before the timer tells it has passed; a
+/// disabled timer never does.
 /// </summary>
 [System.Serializable]
 public class JETimer
@@ -24,8 +26,10 @@ public class JETimer
 	{
 		if (!enabled)
 			return false;
+		if (elapsed >= time)
+			return true;
 		elapsed += Time.deltaTime;
-		return elapsed >= time;
+		return false;
 	}
 
 	public void Reset()
