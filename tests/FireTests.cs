@@ -6,16 +6,6 @@ using W = GlobalStatistics.JEWeapon.Weapons;
 
 public class FireTests : EngineTest
 {
-	static T Make<T>(Action<T> set) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T script = go.AddComponent<T>();
-		set(script);
-		go.SetActive(true);
-		return script;
-	}
-
 	static HealthBase Target(float z, float health)
 	{
 		var h = Create<SphereCollider>("Target").gameObject.AddComponent<HealthBase>();

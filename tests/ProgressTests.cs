@@ -17,16 +17,6 @@ public class ProgressTests : EngineTest
 		GlobalStatistics.selectedItems = new GlobalStatistics.JEItem[3];
 	}
 
-	static T Make<T>(Action<T> set) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T script = go.AddComponent<T>();
-		set(script);
-		go.SetActive(true);
-		return script;
-	}
-
 	static JELevelData.JELevelRelationData Rel(string name, int next = 0)
 	{
 		return new JELevelData.JELevelRelationData { levelName = name, nextLevelNbr = next };
