@@ -1,5 +1,5 @@
 // Stand-ins for NGUI's widgets, which hold their state and draw nothing: UIWidget (colour and
-// alpha), UILabel (text), UISprite (sprite name) and UIPanel (alpha).
+// alpha), UILabel (text), UISprite and UIPanel (alpha).
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -18,10 +18,8 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
-public class UISprite : UIWidget
-{
-	public string spriteName = "";
-}
+public class UISprite : UIWidget { }
+
 
 public class UIPanel : MonoBehaviour
 {

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal int frames;
 
 		public bool allowSceneActivation = true;
-		public int priority;
 
 		public float progress { get; internal set; }
 
@@ -30,7 +29,6 @@ namespace UnityEngine
 		public static int loadedLevel { get; private set; }
 		public static string loadedLevelName { get; private set; } = "";
 		public static bool isEditor { get; internal set; }
-		public static bool isLoadingLevel { get { return loads.Count > 0; } }
 		internal static bool quitRequested;
 		public static int targetFrameRate = -1;
 

@@ -25,14 +25,9 @@ namespace UnityEngine
 			get { return endsAt >= 0f && (loop || Time.unscaledTime < endsAt); }
 		}
 
-		public void Play() { Start(clip); }
-
-		public void PlayOneShot(AudioClip shot, float volumeScale = 1f) { Start(shot); }
-
-		void Start(AudioClip played)
+		public void Play()
 		{
-			if (played == null) return;
-			endsAt = Time.unscaledTime + played.length;
+			if (clip != null) endsAt = Time.unscaledTime + clip.length;
 		}
 
 		public void Stop() { endsAt = -1f; }

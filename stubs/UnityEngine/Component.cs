@@ -24,8 +24,6 @@ namespace UnityEngine
 			set { gameObjectField.tag = value; }
 		}
 
-		public bool CompareTag(string value) { return gameObjectField.tag == value; }
-
 		public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
 
 		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }

@@ -59,8 +59,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour b) Engine.behaviours.Add(b);
 		}
 
-		public bool CompareTag(string value) { return tag == value; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
@@ -149,8 +147,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

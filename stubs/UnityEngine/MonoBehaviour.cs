@@ -72,8 +72,6 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -98,19 +96,6 @@ namespace UnityEngine
 			Engine.Invoke(this, methodName, value, value != null, out object routine);
 			return routine is IEnumerator r ? StartCoroutine(r) : null;
 		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.coroutines)
-				if (c.owner == (object)this && c.stack.Contains(routine)) c.done = true;
-		}
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1f)); }
 

@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId;
@@ -17,15 +15,11 @@ namespace UnityEngine
 		string objectName = "";
 		internal bool destroyed;
 
-		public HideFlags hideFlags;
-
 		public virtual string name
 		{
 			get { return objectName; }
 			set { objectName = value; }
 		}
-
-		public int GetInstanceID() { return instanceId; }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 

@@ -1,14 +1,9 @@
-// Stand-in for UnityEngine.Random: a seedable generator with the engine's ranges.
+// Stand-in for UnityEngine.Random: a generator with the engine's ranges.
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random generator = new System.Random();
-
-		public static int seed
-		{
-			set { generator = new System.Random(value); }
-		}
+		static readonly System.Random generator = new System.Random();
 
 		public static float value { get { return (float)generator.NextDouble(); } }
 

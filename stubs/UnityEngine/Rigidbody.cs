@@ -31,8 +31,6 @@ namespace UnityEngine
 
 		public bool IsSleeping() { return sleeping; }
 
-		public void WakeUp() { sleeping = false; }
-
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			float dt = Time.deltaTime > 0f ? Time.deltaTime : 0.02f;

@@ -58,8 +58,6 @@ namespace UnityEngine
 
 		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
 
-		public static float Magnitude(Vector3 v) { return v.magnitude; }
-
 		public static Vector3 Normalize(Vector3 v) { return v.normalized; }
 
 		public static float Angle(Vector3 from, Vector3 to)
@@ -77,19 +75,6 @@ namespace UnityEngine
 			Vector3 delta = target - current;
 			float distance = delta.magnitude;
 			return distance <= maxDistanceDelta || distance == 0f ? target : current + delta / distance * maxDistanceDelta;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = Dot(onNormal, onNormal);
-			return sqr < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / sqr;
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
 		}
 
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
