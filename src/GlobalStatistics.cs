@@ -224,13 +224,17 @@ public static class GlobalStatistics
 	{
 		if (xp > 0)
 			CurrentXp = xp;
-		level = 0;
-		CurrentXpLevelReq = 0;
-		while (level < levelShifts.Length && CurrentXp >= levelShifts[level])
-		{
-			CurrentXpLevelReq = levelShifts[level];
-			level++;
-		}
+		level = LevelFor(CurrentXp);
+		CurrentXpLevelReq = level > 0 ? levelShifts[level - 1] : 0;
+	}
+
+	/// <summary>The player level of an XP total: how many level starts it has reached.</summary>
+	static int LevelFor(int xp)
+	{
+		int reached = 0;
+		while (reached < levelShifts.Length && xp >= levelShifts[reached])
+			reached++;
+		return reached;
 	}
 
 	/// <summary>The XP the next level starts at (the current level's own at the highest level).</summary>
@@ -249,10 +253,7 @@ public static class GlobalStatistics
 	/// <summary>Tells the level-up manager of each level reached since the given XP.</summary>
 	public static void TriggerLevelChanges(int lastXp)
 	{
-		int lastLevel = 0;
-		while (lastLevel < levelShifts.Length && lastXp >= levelShifts[lastLevel])
-			lastLevel++;
-		for (int reached = lastLevel + 1; reached <= level; reached++)
+		for (int reached = LevelFor(lastXp) + 1; reached <= level; reached++)
 		{
 			if (JEGUILevelUpManager.manager != null)
 				JEGUILevelUpManager.manager.LevelReached(reached);
