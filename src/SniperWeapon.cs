@@ -71,13 +71,10 @@ public class SniperWeapon : MonoBehaviour
 	/// <summary>Tells the weapon and its binder it is (or no longer is) the active weapon.</summary>
 	public void SetActive(bool active)
 	{
-		foreach (AWeaponTrigger trigger in GetComponentsInChildren<AWeaponTrigger>(true))
-		{
-			if (active)
-				trigger.WeaponActive();
-			else
-				trigger.WeaponInActive();
-		}
+		if (active)
+			Notify(t => t.WeaponActive());
+		else
+			Notify(t => t.WeaponInActive());
 		if (binder != null)
 		{
 			if (active)
