@@ -71,12 +71,14 @@ public class CloudTests : EngineTest
 	public void SaveWritesTheSlotAndThePlayersLoadBringsEverythingBackWhateverTheLocalVersion(int localVersion)
 	{
 		JECloudSaveLoad c = Cloud();
+		PlayerPrefs.SetInt("talentCoins", 0);
 		string saved = State();
 		Click(c.saveButton);
 		Host.Step();
 		Assert.True(On(c.successSaving));
 		Assert.Equal(12345, BitConverter.ToInt32(Slot, 0));
 		SetAll(false);
+		PlayerPrefs.SetInt("talentCoins", 4);
 		PlayerPrefs.SetInt("saveVersion", localVersion);
 		Click(c.loadButton);
 		Host.Step();

@@ -49,6 +49,11 @@ namespace Assets.Scripts.System.Security
 			PlayerPrefs.SetString(key, value.ToBinary().ToString());
 		}
 
+		public static void DeleteKey(string key)
+		{
+			PlayerPrefs.DeleteKey(key);
+		}
+
 		public static void Save()
 		{
 			PlayerPrefs.Save();

@@ -48,8 +48,8 @@ namespace Assets.Scripts.System.Security
 		}
 
 		/// <summary>
-		/// Reads what SerializeSaved wrote back into the saved store; a value equal to missing is not
-		/// saved, and values beyond the enum's are read past.
+		/// Reads what SerializeSaved wrote back into the saved store: a value overwrites the local one,
+		/// a value equal to missing removes the local key, and values beyond the enum's are read past.
 		/// </summary>
 		public static int DeserializeSaved(byte[] data, int startPos, string prefix, global::System.Type enumType, int missing = 0)
 		{
@@ -58,8 +58,12 @@ namespace Assets.Scripts.System.Security
 			for (int i = 0; i < count; i++)
 			{
 				int value = DeserializeInt(data, ref startPos);
-				if (i < names.Length && value != missing)
+				if (i >= names.Length)
+					continue;
+				if (value != missing)
 					JEDataAccess.SetInt(prefix + names[i], value);
+				else
+					JEDataAccess.DeleteKey(prefix + names[i]);
 			}
 			return startPos;
 		}
