@@ -123,16 +123,16 @@ public class JENPCUnityNavMeshAgent : IJEMovement {
         }
         else
         {
+            // The failed goal is finished before the event, since a listener may call SetGoal
+            // again from inside it and that goal must stand.
+            OnArrival();
+            hasPath = false;
+            hasTriggeredFinished = true;
             //directly notify if no path is there, why should we take till a request is long
             if (GoalNotReachedEvent != null)
             {
                 GoalNotReachedEvent();                        
             }    
-            // On failure the event fires synchronously inside SetGoal, so a listener may call
-            // SetGoal again before this returns.
-            OnArrival();
-            hasPath = false;
-            hasTriggeredFinished = true;
         }
 
     }

@@ -4,7 +4,7 @@ using Xunit;
 public class NpcTests : EngineTest
 {
 	[Fact]
-	public void NavMeshMoverWalksToItsGoalAndEndsEachGoalWithOneEvent()
+	public void NavMeshMoverWalksToItsGoalAndEndsEachGoalWithOneEventAGoalSetOnFailureStands()
 	{
 		var go = new GameObject("npc");
 		NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
@@ -13,7 +13,7 @@ public class NpcTests : EngineTest
 		JENPCUnityNavMeshAgent mover = go.AddComponent<JENPCUnityNavMeshAgent>();
 		int reached = 0, notReached = 0;
 		mover.GoalReachedEvent += () => reached++;
-		mover.GoalNotReachedEvent += () => notReached++;
+		mover.GoalNotReachedEvent += () => { if (notReached++ == 0) mover.SetGoal(new Vector3(0f, 0f, 3f)); };
 		Host.Steps(3, 0.1f);
 		Assert.Equal(0, reached + notReached);
 		Assert.True(own.enabled && !agent.enabled);
@@ -34,10 +34,10 @@ public class NpcTests : EngineTest
 		wall.transform.position = new Vector3(5f, 0f, 5f);
 		wall.radius = 1f;
 		mover.SetGoal(new Vector3(5f, 0f, 5.5f));
-		Host.Steps(5, 0.1f);
+		Host.Steps(10, 0.1f);
 		Assert.Equal(1, notReached);
-		Assert.Equal(1, reached);
-		Assert.Equal(new Vector3(0f, 0f, 2f), go.transform.position);
+		Assert.Equal(2, reached);
+		Assert.Equal(new Vector3(0f, 0f, 3f), go.transform.position);
 	}
 
 	[Fact]
