@@ -144,17 +144,17 @@ public static class Globals
 		terrainColliders = terrain != null ? terrain.GetComponentsInChildren<Collider>() : null;
 	}
 
-	/// <summary>
-	/// The height of the registered ground under the position: the highest of its colliders
-	/// straight below a point far above, or the ground object's own height where none is hit.
-	/// Without a registered ground it is 0.
-	/// </summary>
 	/// <summary>Puts the position on the ground, offset above it.</summary>
 	public static void UpdateHeight(ref Vector3 position, float offset)
 	{
 		position.y = SampleHeight(position) + offset;
 	}
 
+	/// <summary>
+	/// The height of the registered ground under the position: the highest of its colliders
+	/// straight below a point far above, or the ground object's own height where none is hit.
+	/// Without a registered ground it is 0.
+	/// </summary>
 	public static float SampleHeight(Vector3 position)
 	{
 		if (terrain == null)

@@ -111,4 +111,23 @@ public class TriggerTests : EngineTest
 		Assert.Equal(4f, Globals.SampleHeight(new Vector3(2, 0, 2)), 3);
 		Assert.Equal(3f, Globals.SampleHeight(new Vector3(50, 0, 2)), 3);
 	}
+
+	[Theory]
+	[InlineData(3f, false)]
+	[InlineData(50f, false)]
+	[InlineData(3f, true)]
+	public void SampleHeightOverRoundGroundsIsTheirTop(float radius, bool capsule)
+	{
+		var ground = Create<TerrainBinder>("Ground").gameObject;
+		if (capsule)
+		{
+			CapsuleCollider lying = ground.AddComponent<CapsuleCollider>();
+			lying.radius = radius;
+			lying.height = 4f * radius;
+			lying.direction = 0;
+		}
+		else
+			ground.AddComponent<SphereCollider>().radius = radius;
+		Assert.Equal(radius, Globals.SampleHeight(Vector3.zero), 3);
+	}
 }

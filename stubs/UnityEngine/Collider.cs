@@ -41,14 +41,17 @@ namespace UnityEngine
 			return true;
 		}
 
+		// In double: rays start far away (a ground is sampled from far above), where float loses the radius.
+		internal static double Dot(Vector3 a, Vector3 b) { return (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z; }
+
 		// Distance along the ray into a sphere from outside it, or -1.
 		internal static float CastSphere(Ray ray, Vector3 center, float radius)
 		{
 			Vector3 oc = ray.origin - center;
-			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - radius * radius, h = b * b - c;
-			if (c < 0f || h < 0f) return -1f;
-			float t = -b - (float)Math.Sqrt(h);
-			return t >= 0f ? t : -1f;
+			double b = Dot(oc, ray.direction), c = Dot(oc, oc) - (double)radius * radius, h = b * b - c;
+			if (c < 0 || h < 0) return -1f;
+			double t = -b - Math.Sqrt(h);
+			return t >= 0 ? (float)t : -1f;
 		}
 	}
 
@@ -154,13 +157,13 @@ namespace UnityEngine
 			Segment(out Vector3 a, out Vector3 b, out float r);
 			if ((ClosestPoint(ray.origin) - ray.origin).sqrMagnitude < 1e-12f) return -1f;
 			Vector3 ba = b - a, oa = ray.origin - a;
-			float baba = Vector3.Dot(ba, ba), bard = Vector3.Dot(ba, ray.direction), baoa = Vector3.Dot(ba, oa);
-			float k2 = baba - bard * bard, k1 = baba * Vector3.Dot(oa, ray.direction) - baoa * bard;
-			float k0 = baba * Vector3.Dot(oa, oa) - baoa * baoa - r * r * baba, h = k1 * k1 - k2 * k0;
-			if (h >= 0f && k2 > 1e-9f)
+			double baba = Dot(ba, ba), bard = Dot(ba, ray.direction), baoa = Dot(ba, oa);
+			double k2 = baba - bard * bard, k1 = baba * Dot(oa, ray.direction) - baoa * bard;
+			double k0 = baba * Dot(oa, oa) - baoa * baoa - (double)r * r * baba, h = k1 * k1 - k2 * k0;
+			if (h >= 0 && k2 > 1e-9)
 			{
-				float t = (-k1 - (float)Math.Sqrt(h)) / k2, y = baoa + t * bard;
-				if (t >= 0f && y > 0f && y < baba) return t;
+				double t = (-k1 - Math.Sqrt(h)) / k2, y = baoa + t * bard;
+				if (t >= 0 && y > 0 && y < baba) return (float)t;
 			}
 			float ta = CastSphere(ray, a, r), tb = CastSphere(ray, b, r);
 			return ta < 0f ? tb : tb < 0f ? ta : Math.Min(ta, tb);
