@@ -108,6 +108,14 @@ public class BuildMenu : MonoBehaviour {
 			GUIManager.Active = mouseOverRect.Contains(new Vector2(
 				tmpTest.x,
 				tmpTest.y
+			)) || new Rect(
+				buffer,
+				Screen.height - height - buttonHeight - buffer,
+				width,
+				height
+			).Contains(new Vector2(
+				tmpTest.x,
+				tmpTest.y
 			));
 
 			GUI.EndGroup();

@@ -30,22 +30,28 @@ public class GridTests : EngineTest
 		return building.GetComponent<BuildingActions>();
 	}
 
+	/// <summary>The mouse comes over the point, then clicks there.</summary>
 	static void Click(float x, float y)
 	{
 		Host.SetMousePosition(x, y);
+		Host.Step();
 		Host.SetMouseButton(0, true);
 		Host.Step();
 		Host.SetMouseButton(0, false);
 	}
 
 	[Fact]
-	public void BuildMenuOpensPlacesRotatesCancelsAndCloses()
+	public void BuildMenuOpensPlacesRotatesCancelsAndClosesWithoutPlacing()
 	{
 		var tiles = Create<TileSelector>();
 		var placer = Create<ObjectPlacer>("Menu");
 		placer.names = new[] { "Hut", "Wall" };
-		placer.objects = new[] { new GameObject("Hut"), new GameObject("Wall") };
+		placer.objects = new[] { new GameObject("Hut", typeof(PlacementBase)), new GameObject("Wall") };
 		placer.gameObject.AddComponent<BuildMenu>();
+		Camera cam = Create<Camera>();
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(5, 10, 5);
+		cam.transform.eulerAngles = new Vector3(90, 0, 0);
 		Click(40, 50);
 		Assert.True(tiles.tilesActive);
 		Click(120, 20);
@@ -58,10 +64,14 @@ public class GridTests : EngineTest
 		Assert.False(GUIManager.Active);
 		Click(260, 20);
 		Assert.True(!placer.IsPlacing && wall == null);
-		Click(40, 50);
-		Assert.False(tiles.tilesActive || GUIManager.Active);
+		Click(50, 20);
+		Host.SetMousePosition(40, 50);
 		Host.Step();
-		Assert.True(GUIManager.Active);
+		GameObject hut = GameObject.Find("Hut(Clone)");
+		Vector3 at = hut.transform.position;
+		Click(40, 50);
+		Host.Step();
+		Assert.True(hut == null && !GridManager.IsLocationBlocked(at) && !tiles.tilesActive && GUIManager.Active);
 	}
 
 	[Fact]
