@@ -31,7 +31,7 @@ public class SearchPathNode : MonoBehaviour {
 	{
 		for (int i = 0; i < alternatives.Count; i++)
 		{
-			if (!alternatives[i].IsOccupied && !alternatives[i].IsWall)
+			if (!alternatives[i].IsOccupied && !alternatives[i].IsBlocked)
 			{
 				Vector2 pos = new Vector2(alternatives[i].X, alternatives[i].Y);
 				return GridManager.GridPositionToWorldPosition(ref pos);
