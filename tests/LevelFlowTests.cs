@@ -33,7 +33,7 @@ public class LevelFlowTests : EngineTest
 		return Make<JELevelSuccess>(r =>
 		{
 			(r.coinsCollected, r.xpCollected, r.score, r.nextLevelButton) = (Label(), Label(), Label(), Create<ButtonClicked>());
-			(r.onlyOnceOnComplete, r.newHighScore, r.levelUp) = (Trig(), Trig(), Trig());
+			(r.onlyOnceOnComplete, r.newHighScore, r.levelUp, r.star01, r.star02, r.star03) = (Trig(), Trig(), Trig(), Trig(), Trig(), Trig());
 			r.slotLocations.AddRange(rows);
 		});
 	}
@@ -91,26 +91,34 @@ public class LevelFlowTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData("L1", true)]
-	[InlineData("L2", false)]
-	public void ResultsGrantStarCoinsSaveTheRunFireTriggersAndOfferTheNextLevel(string name, bool first)
+	[InlineData("L1", true, 2)]
+	[InlineData("L2", false, 0)]
+	public void WonRunScoresItsRowsEarnsStarsAndCoinsSavesTheRunFiresTriggersAndOffersTheNextLevel(string name, bool first, int defended)
 	{
 		Host.AddLevel("L1");
 		Host.AddLevel("L2");
+		Application.LoadLevel(name);
+		Host.Step();
 		Create<JELevelListManager>().levelRelations.AddRange(new[] { new JELevelData.JELevelRelationData { levelName = "L1", nextLevelNbr = 1 }, new JELevelData.JELevelRelationData { levelName = "L2", nextLevelNbr = -1 } });
 		new JELevelData("L2").WriteData(1, 900, true, 50);
-		GlobalStatistics.CurrentLevel = new JELevelData(name) { CoinsCollected = 40, xpCollected = 25, currentHighScore = 500, starsAchieved = 2, levelUp = first };
-		Create<JELevelComplete>();
-		JELevelSuccess results = Results();
+		GlobalStatistics.Stjarnor = 5;
+		Create<JELevelLoader>();
+		Make<JELevelSuccessSlotItem>(s => (s.typeOfMode, s.number, s.score, s.nbrToDefend, s.scorePerDefendedObject) = (Row.Defend, Label(), Label(), defended, 300));
+		Make<JELevelSuccessSlotItem>(s => (s.typeOfMode, s.number, s.score, s.slotNbr, s.scorePerPercentOfAccuracy) = (Row.Accuracy, Label(), Label(), 1, 3));
 		Host.Step();
-		Assert.Equal(("40", "25"), (results.coinsCollected.text, results.xpCollected.text));
-		Assert.Equal((240, 200, 1), (GlobalStatistics.CurrentLevel.CoinsCollected, GlobalStatistics.AllaMynt, GlobalStatistics.AllLevelsCompleted));
+		(GlobalStatistics.CurrentLevel.CoinsCollected, GlobalStatistics.CurrentLevel.xpCollected, GlobalStatistics.CurrentLevel.levelUp) = (40, 25, first);
+		Make<JELevelComplete>(c => (c.scoreNeededOne, c.scoreNeededTwo, c.scoreNeededThree) = (500, 800, 1200));
+		JELevelSuccess results = Results();
+		Host.Steps(5, 1f);
+		Assert.Equal((first ? "40 +200" : "40", "25", first ? "900" : "300"), (results.coinsCollected.text, results.xpCollected.text, results.score.text));
+		Assert.Equal(new[] { first, first, false }, new[] { results.star01, results.star02, results.star03 }.Select(On));
+		Assert.Equal((first ? 240 : 40, first ? 200 : 0, 1, first ? 7 : 5), (GlobalStatistics.CurrentLevel.CoinsCollected, GlobalStatistics.AllaMynt, GlobalStatistics.AllLevelsCompleted, GlobalStatistics.Stjarnor));
 		var saved = new JELevelData(name);
-		Assert.Equal((true, 2, first ? 500 : 900), (saved.LevelCompleted, saved.starsAchieved, saved.bestHighScore));
+		Assert.Equal((true, first ? 2 : 1, 900), (saved.LevelCompleted, saved.starsAchieved, saved.bestHighScore));
 		Assert.Equal(new[] { first, first, first, first }, new[] { On(results.onlyOnceOnComplete), On(results.newHighScore), On(results.levelUp), results.nextLevelButton.gameObject.activeSelf });
 		Click(results.nextLevelButton);
 		Host.Step();
-		Assert.Equal(first ? "L2" : "", Application.loadedLevelName);
+		Assert.Equal("L2", Application.loadedLevelName);
 	}
 
 	[Theory]
