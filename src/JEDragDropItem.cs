@@ -59,6 +59,22 @@ public class JEDragDropItem : MonoBehaviour
 		MoveTo(container.gameObject, snap);
 	}
 
+	void OnDrag(Vector2 delta)
+	{
+		transform.localPosition += (Vector3)delta;
+	}
+
+	/// <summary>
+	/// On release the icon drops, with snap, on the container of what is under the finger (over
+	/// none it goes back to its owner).
+	/// </summary>
+	void OnPress(bool pressed)
+	{
+		Collider hit = UICamera.lastHit.collider;
+		if (!pressed)
+			Drop(true, hit != null ? hit.GetComponent<DragDropContainer>() : null);
+	}
+
 	void Leave(DragDropContainer from)
 	{
 		if (from != null && from.OccupiedBy == this)

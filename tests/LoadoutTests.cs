@@ -21,12 +21,19 @@ public class LoadoutTests : EngineTest
 	{
 		T slot = Make(setUp);
 		slot.gameObject.AddComponent<DragDropContainer>().allowReplace = true;
+		slot.gameObject.AddComponent<BoxCollider>();
 		return slot;
 	}
 
+	/// <summary>The player presses the icon, drags it and lets go over the slot (null: over nothing).</summary>
 	static void Drop(Component icon, Component slot)
 	{
-		icon.GetComponent<JEDragDropItem>().Drop(true, slot.GetComponent<DragDropContainer>());
+		Vector3 at = icon.transform.localPosition;
+		icon.SendMessage("OnPress", true);
+		icon.SendMessage("OnDrag", new Vector2(3f, 4f));
+		Assert.Equal(at + new Vector3(3f, 4f, 0f), icon.transform.localPosition);
+		UICamera.lastHit = new RaycastHit { collider = slot == null ? null : slot.GetComponent<Collider>() };
+		icon.SendMessage("OnPress", false);
 	}
 
 	static JEWeaponAssign Assigner(Weapon weapon)
@@ -61,6 +68,27 @@ public class LoadoutTests : EngineTest
 		Host.Step();
 		Assert.Equal("", PlayerPrefs.GetString("selectItemSlot1"));
 		Assert.Equal("0/0", slot.carryVsTotal.text);
+	}
+
+	[Fact]
+	public void PlayerDragsItemsIntoSlotAndBack()
+	{
+		JEGUISelectItemSlot.guiSelectItems.Clear();
+		var shelf = new GameObject();
+		var grenade = Icon<JEGUISelectItem>(shelf, i => i.itemType = Kind.Grenade);
+		var bait = Icon<JEGUISelectItem>(shelf, i => i.itemType = Kind.Bait);
+		var slot = Slot<JEGUISelectItemSlot>(s => { s.itemSlot = 1; s.carryVsTotal = Create<UILabel>(); });
+		Host.Step();
+		Drop(grenade, slot);
+		Host.Step();
+		Assert.Same(slot.transform, grenade.transform.parent);
+		Assert.Equal(Vector3.zero, grenade.transform.localPosition);
+		Assert.Equal("Grenade", PlayerPrefs.GetString("selectItemSlot1"));
+		Drop(bait, slot);
+		Assert.Same(shelf.transform, grenade.transform.parent);
+		Assert.Same(slot.transform, bait.transform.parent);
+		Drop(bait, null);
+		Assert.Same(shelf.transform, bait.transform.parent);
 	}
 
 	[Fact]

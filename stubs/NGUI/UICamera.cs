@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UICamera: the state of the touch being handled (position and movement), the
 // last ray hit and the camera that saw it. The host sends NGUI's messages (OnClick, OnPress,
-// OnDrop) itself and sets these fields as NGUI would before it does.
+// OnDrag, OnDrop) itself and sets these fields as NGUI would before it does.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
