@@ -60,9 +60,9 @@ public class JERunningManController : MonoBehaviour
             body.AddForce(new Vector3(0.0f, jumpForce, 0.0f), ForceMode.Impulse);
         }
 
-        // Below the sampled ground minus characterHeight counts as falling, which also serves as
-        // landing after a jump.
-        bool fall = Globals.SampleHeight(runningMan.transform.position) - characterHeight > runningMan.transform.position.y;
+        // At or below the height the snap puts the character at (characterHeight above the sampled
+        // ground) counts as falling, which also serves as landing after a jump.
+        bool fall = Globals.SampleHeight(runningMan.transform.position) + characterHeight >= runningMan.transform.position.y;
 
         if (fall)
         {

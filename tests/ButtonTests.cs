@@ -141,28 +141,36 @@ public class ButtonTests : EngineTest
 	}
 
 	[Fact]
-	public void RunnerSpeedsUpJumpsAndKeepsToTheGround()
+	public void RunnerSpeedsUpJumpsLandsAndJumpsAgain()
 	{
+		var ground = Create<BoxCollider>("Ground");
+		ground.size = new Vector3(1000f, 1f, 1000f);
+		ground.transform.position = new Vector3(0f, 1.5f, 0f);
+		Globals.RegisterTerrain(ground.gameObject);
 		var run = Create<JERunningManController>();
 		run.runningMan = run.gameObject;
 		run.gameObject.AddComponent<Animation>().AddClip(run.runClip = new AnimationClip { name = "run" }, "run");
+		run.gameObject.AddComponent<BoxCollider>().size = new Vector3(1f, 3f, 1f);
 		run.body = run.gameObject.AddComponent<Rigidbody>();
-		run.body.useGravity = false;
 		run.buttonJump = Create<ButtonClicked>();
 		run.startSpeed = 0.1f;
 		run.speedIncrease = 3f;
 		run.topSpeed = 0.4f;
+		run.jumpForce = 5f;
 		Host.Step();
-		run.transform.position = new Vector3(0.1f, -5f, 0f);
-		Host.Step();
-		Assert.Equal(1.5f, run.transform.position.y);
-		Click(run.buttonJump);
-		Host.Step();
-		Host.Step(1f);
-		Assert.Equal(1f, run.transform.position.x, 4);
+		Assert.Equal(3.5f, run.transform.position.y);
+		for (int jump = 0; jump < 2; jump++)
+		{
+			Click(run.buttonJump);
+			float top = 0f;
+			for (int frame = 0; frame < 60; frame++, top = Mathf.Max(top, run.transform.position.y))
+			{
+				Host.Step();
+				Assert.True(run.transform.position.y >= 3.5f);
+			}
+			Assert.True(top > 4.5f);
+			Assert.Equal(3.5f, run.transform.position.y);
+		}
 		Assert.Equal(0.2f, run.GetComponent<Animation>()["run"].speed, 4);
-		run.transform.position = new Vector3(0f, -10f, 0f);
-		Host.Steps(2);
-		Assert.Equal(100f, run.body.velocity.y);
 	}
 }
