@@ -12,6 +12,8 @@ public class SniperScope : MonoBehaviour
 	public static SniperCameraShake shake;
 
 	public SniperFireController guiFireButton;
+	/// <summary>The look stick; Awake hands it to SniperMouse, which turns the view by it.</summary>
+	public UIJoystick touchController;
 	/// <summary>The scope's overlay, shown while showScope is set.</summary>
 	public GameObject scopeOverlay;
 	public bool showScope = true;
@@ -39,6 +41,7 @@ public class SniperScope : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		SniperMouse.touchController = touchController;
 	}
 
 	static Camera View

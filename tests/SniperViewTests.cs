@@ -8,8 +8,7 @@ public class SniperViewTests : EngineTest
 		SniperMouse.useTouch = false;
 		JEEnginePause.SystemPaused = false;
 		PlayerPrefs.SetInt("GyroSetting", gyro ? 1 : 0);
-		Create<SniperScope>();
-		SniperMouse.touchController = Create<UIJoystick>();
+		Make<SniperScope>(s => s.touchController = Create<UIJoystick>());
 		JEGyroController gyroCtl = Create<JEGyroController>();
 		SniperMouse mouse = Create<SniperMouse>();
 		mouse.gyroController = gyroCtl;
@@ -29,6 +28,7 @@ public class SniperViewTests : EngineTest
 		Assert.Equal(4.04f, mouse.RotationX, 2);
 		Assert.Equal(-60f, mouse.RotationY);
 		Assert.True(Screen.lockCursor && !Cursor.visible);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 		Host.SetAxis("Mouse X", 0f);
 		Host.SetAxis("Mouse Y", 0f);
 		Host.Steps(30);
@@ -52,13 +52,14 @@ public class SniperViewTests : EngineTest
 			Input.gyro.rotationRateUnbiased = new Vector3(0f, 1f, 0f);
 		else
 		{
-			SniperMouse.useTouch = true;
-			SniperMouse.touchController.SendMessage("OnPress", true);
+			Host.SetTouches(new Touch());
+			SniperScope.instance.touchController.SendMessage("OnPress", true);
 			Host.Step();
-			SniperMouse.touchController.SendMessage("OnDrag", new Vector2(20f, 0f));
+			SniperScope.instance.touchController.SendMessage("OnDrag", new Vector2(20f, 0f));
 		}
 		Host.Step();
 		Assert.Equal(turn, mouse.RotationX, 2);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]
