@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the sniper fire button each frame. A shot is reported by setting isClicked on release,
-/// and nothing here clears it again.
+/// Drives the sniper fire button each frame. A click is reported by setting isClicked on release,
+/// and nothing here clears it again; SniperScope clears it and fires only after a press.
 /// </summary>
 public class SniperFireController : MonoBehaviour {
 
@@ -132,8 +132,8 @@ public class SniperFireController : MonoBehaviour {
         // activation tweens and plays the fade tweens; firstReload gates this to once.
         if (!canFire)
         {
-            // Setting firstTouch false here means the release branch can run once after fire is
-            // allowed again.
+            // Setting firstTouch false here means the release branch runs once after fire is
+            // allowed again, reporting a click with no press, which SniperScope does not fire.
             firstTouch = false;
             buttonClicked.isClicked = false;
             buttonClicked.isPushed = false;

@@ -37,6 +37,8 @@ public class SniperScope : MonoBehaviour
 	public float chargeModifier = 1.0f;
 
 	bool wasPushed;
+	/// <summary>Whether the fire button was pressed since the last click, so a click without a press fires nothing.</summary>
+	bool pressedSinceClick;
 
 	void Awake()
 	{
@@ -131,6 +133,7 @@ public class SniperScope : MonoBehaviour
 		if (guiFireButton.isPushed != wasPushed)
 		{
 			wasPushed = guiFireButton.isPushed;
+			pressedSinceClick |= wasPushed;
 			if (wasPushed)
 				activeWeapon.Notify(t => t.FireButtonPressed());
 			else
@@ -139,8 +142,9 @@ public class SniperScope : MonoBehaviour
 		if (guiFireButton.isClicked)
 		{
 			guiFireButton.isClicked = false;
-			if (enableAim && !throwItem)
+			if (enableAim && !throwItem && pressedSinceClick)
 				activeWeapon.Fire(this);
+			pressedSinceClick = false;
 		}
 	}
 }

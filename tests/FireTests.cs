@@ -87,6 +87,35 @@ public class FireTests : EngineTest
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
+	[Fact]
+	public void InScopeModeEachPressAndReleaseFiresOneShotAndReloadsFireNothing()
+	{
+		GlobalStatistics.SniperShotsFired = 0;
+		SniperWeaponSwitcher.weaponSlotsUsed.Clear();
+		FPSMovementController.Singleton = null;
+		var cam = Create<Camera>("Camera");
+		cam.gameObject.tag = "MainCamera";
+		UICamera.currentCamera = cam;
+		var scope = Create<SniperScope>();
+		var fire = scope.guiFireButton = Create<SniperFireController>();
+		fire.buttonClicked = Create<ButtonClicked>("Button", fire.transform);
+		fire.collisionButton = Create<SphereCollider>("Inner");
+		fire.collisionLimit = Create<SphereCollider>("Outer");
+		fire.activationObjects = new GameObject[0];
+		fire.activationTweens = fire.fadeTweens = new UITweener[0];
+		scope.activeWeapon = Create<SniperWeapon>();
+		scope.activeWeapon.reloadTime = 0.5f;
+		for (int shots = 1; shots <= 2; shots++)
+		{
+			Host.SetMouseButton(0, true);
+			Host.Step();
+			Host.SetMouseButton(0, false);
+			Host.Steps(60);
+			Assert.Equal(shots, GlobalStatistics.SniperShotsFired);
+		}
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
 	[Theory]
 	[InlineData(false, W.Hunter, W.OldGun)]
 	[InlineData(true, W.OldGun, W.Hunter)]
