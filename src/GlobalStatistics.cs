@@ -380,7 +380,8 @@ public static class GlobalStatistics
 
 	/// <summary>
 	/// Items not in a slot get nothing to use on this level; the selected ones go to the HUD's
-	/// item thrower, each on a free item button for its usage, which is shown.
+	/// item thrower, each on a free item button for its usage, which is shown. The thrower gets a
+	/// plain object of its own that holds the landing point of a drag throw.
 	/// </summary>
 	public static void DisableAllNonSelectedItems()
 	{
@@ -392,6 +393,7 @@ public static class GlobalStatistics
 		SniperItemThrower thrower = SniperItemThrower.currentThrower;
 		if (thrower == null)
 			return;
+		thrower.selectedLocationItem = new GameObject("ThrowLocation");
 		foreach (JEItem item in selectedItems)
 		{
 			List<JEGUIItemBinder> binders;

@@ -9,8 +9,12 @@ public class ThrowTests : EngineTest
 		Assert.True((expected - actual).magnitude < 0.001f, actual.ToString());
 	}
 
-	[Fact]
-	public void ItemButtonThrowsTheSelectedItemAlongTheCurveToTheAimAndItLands()
+	Item grenade;
+	JEGUIItemBinder binder;
+	GameObject fired;
+
+	/// <summary>A level with ground, a camera, the scope, a grenade in the first slot and the HUD's item thrower and binder.</summary>
+	SniperItemThrower Level(bool touch)
 	{
 		GlobalStatistics.allItems.Clear();
 		GlobalStatistics.itemBinders.Clear();
@@ -19,12 +23,14 @@ public class ThrowTests : EngineTest
 		ground.size = new Vector3(100f, 1f, 100f);
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);
 		Globals.RegisterTerrain(ground.gameObject);
-		Create<SniperScope>().useTouch = false;
+		Create<Camera>("Camera").gameObject.tag = "MainCamera";
+		var scope = Create<SniperScope>();
+		scope.useTouch = touch;
 		var mouse = Create<SniperMouse>();
 		mouse.enabled = false;
 		mouse.minimumY = -20f;
 		mouse.maximumY = 30f;
-		var fired = new GameObject("Fired");
+		fired = new GameObject("Fired");
 		fired.SetActive(false);
 		var prefab = Create<SphereCollider>("Grenade");
 		prefab.radius = 0.25f;
@@ -33,29 +39,38 @@ public class ThrowTests : EngineTest
 		var reacts = prefab.gameObject.AddComponent<OnTriggerInteraction>();
 		reacts.activate = new Object[] { fired };
 		reacts.actionTrigger.Add(Globals.AffectingAction.Throw);
-		var grenade = new Item { itemType = Item.UsableItems.Grenade, usage = Item.UsageForm.ThrowArc, throwItem = prefab.gameObject, itemsOnLevel = 2 };
+		grenade = new Item { itemType = Item.UsableItems.Grenade, usage = Item.UsageForm.ThrowArc, throwItem = prefab.gameObject, itemsOnLevel = 2 };
 		var bait = new Item { itemType = Item.UsableItems.Bait, itemsOnLevel = 2 };
 		GlobalStatistics.allItems[grenade.itemType] = grenade;
 		GlobalStatistics.allItems[bait.itemType] = bait;
 		GlobalStatistics.selectedItems[0] = grenade;
 		var binderObject = new GameObject("ItemBinder");
 		binderObject.SetActive(false);
-		var binder = binderObject.AddComponent<JEGUIItemBinder>();
+		binder = binderObject.AddComponent<JEGUIItemBinder>();
 		binder.usage = Item.UsageForm.ThrowArc;
 		binder.itemNbrLabel = Create<UILabel>("Label", binderObject.transform);
 		binder.itemButtonSelection = Create<ButtonClicked>("Button", binderObject.transform);
 		binderObject.SetActive(true);
 		var thrower = Create<SniperItemThrower>();
+		thrower.sniperScope = scope;
 		thrower.arcAnimation = new GameObject("Arc");
+		thrower.arcAnimation.SetActive(false);
+		thrower.trajectory = thrower.arcAnimation.AddComponent<TrajectoryRenderer>();
 		thrower.throwFromLocation = new GameObject("Hand");
 		thrower.throwCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
 		thrower.startSpeedOnDistance = new AnimationCurve(new Keyframe(0f, 5f));
 		thrower.heightFactorOnDistance = new AnimationCurve(new Keyframe(0f, 4f));
 		thrower.speedCurve = new AnimationCurve(new Keyframe(0f, 1f));
-
 		GlobalStatistics.DisableAllNonSelectedItems();
 		Assert.Equal(0, bait.itemsOnLevel);
-		Assert.True(binderObject.activeSelf);
+		return thrower;
+	}
+
+	[Fact]
+	public void ItemButtonThrowsTheSelectedItemAlongTheCurveToTheAimAndItLands()
+	{
+		var thrower = Level(false);
+		Assert.True(binder.gameObject.activeSelf);
 		binder.itemButtonSelection.SendMessage("OnClick");
 		Assert.Equal(1, grenade.itemsOnLevel);
 		Assert.True(fired.activeSelf);
@@ -67,6 +82,29 @@ public class ThrowTests : EngineTest
 		Host.Steps(15, 0.1f);
 		Assert.Empty(thrower.thrownObjs);
 		Near(new Vector3(0f, 0.25f, 4.5f), thrown.transform.position);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void ByTouchPressingAnItemDraggingAndReleasingThrowsItToTheGroundPointDragged()
+	{
+		var thrower = Level(true);
+		ButtonClicked button = binder.itemButtonSelection;
+		UICamera.currentTouch = new UICamera.MouseOrTouch { pos = new Vector2(Screen.width / 2f, 0f) };
+		button.SendMessage("OnPress", true);
+		Host.Step();
+		UICamera.currentTouch.delta = new Vector2(0f, 2f);
+		Host.Step();
+		UICamera.currentTouch.delta = Vector2.zero;
+		Host.Step();
+		button.SendMessage("OnPress", false);
+		Host.Step();
+		Assert.Equal(1, grenade.itemsOnLevel);
+		Near(new Vector3(0f, 0f, 6f), thrower.thrownObjs[0].goal);
+		GameObject thrown = thrower.thrownObjs[0].obj;
+		Host.Steps(20, 0.1f);
+		Assert.Empty(thrower.thrownObjs);
+		Assert.True((thrown.transform.position - new Vector3(0f, 0f, 6f)).magnitude < 1f, thrown.transform.position.ToString());
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 }
