@@ -12,6 +12,8 @@ public class SniperScope : MonoBehaviour
 	public static SniperCameraShake shake;
 
 	public SniperFireController guiFireButton;
+	/// <summary>The look stick; Awake hands it to SniperMouse, which turns the view by it.</summary>
+	public UIJoystick touchController;
 	/// <summary>The scope's overlay, shown while showScope is set.</summary>
 	public GameObject scopeOverlay;
 	public bool showScope = true;
@@ -35,10 +37,13 @@ public class SniperScope : MonoBehaviour
 	public float chargeModifier = 1.0f;
 
 	bool wasPushed;
+	/// <summary>Whether the fire button was pressed since the last click, so a click without a press fires nothing.</summary>
+	bool pressedSinceClick;
 
 	void Awake()
 	{
 		instance = this;
+		SniperMouse.touchController = touchController;
 	}
 
 	static Camera View
@@ -128,6 +133,7 @@ public class SniperScope : MonoBehaviour
 		if (guiFireButton.isPushed != wasPushed)
 		{
 			wasPushed = guiFireButton.isPushed;
+			pressedSinceClick |= wasPushed;
 			if (wasPushed)
 				activeWeapon.Notify(t => t.FireButtonPressed());
 			else
@@ -136,8 +142,9 @@ public class SniperScope : MonoBehaviour
 		if (guiFireButton.isClicked)
 		{
 			guiFireButton.isClicked = false;
-			if (enableAim && !throwItem)
+			if (enableAim && !throwItem && pressedSinceClick)
 				activeWeapon.Fire(this);
+			pressedSinceClick = false;
 		}
 	}
 }
