@@ -70,9 +70,10 @@ public class JEDragDropItem : MonoBehaviour
 	/// </summary>
 	void OnPress(bool pressed)
 	{
+		if (pressed)
+			return;
 		Collider hit = UICamera.lastHit.collider;
-		if (!pressed)
-			Drop(true, hit != null ? hit.GetComponent<DragDropContainer>() : null);
+		Drop(true, hit != null ? hit.GetComponent<DragDropContainer>() : null);
 	}
 
 	void Leave(DragDropContainer from)

@@ -91,16 +91,18 @@ public class LevelFlowTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData("L1", true, 2)]
-	[InlineData("L2", false, 0)]
-	public void WonRunScoresItsRowsEarnsStarsAndCoinsSavesTheRunFiresTriggersAndOffersTheNextLevel(string name, bool first, int defended)
+	[InlineData("L1", 2, 7)]
+	[InlineData("L2", 2, 6)]
+	[InlineData("L2", 0, 5)]
+	public void WonRunScoresItsRowsEarnsStarsAndCoinsSavesTheRunFiresTriggersAndOffersTheNextLevel(string name, int defended, int starTotal)
 	{
+		bool first = name == "L1", won = defended == 2;
 		Host.AddLevel("L1");
 		Host.AddLevel("L2");
 		Application.LoadLevel(name);
 		Host.Step();
 		Create<JELevelListManager>().levelRelations.AddRange(new[] { new JELevelData.JELevelRelationData { levelName = "L1", nextLevelNbr = 1 }, new JELevelData.JELevelRelationData { levelName = "L2", nextLevelNbr = -1 } });
-		new JELevelData("L2").WriteData(1, 900, true, 50);
+		new JELevelData("L2").WriteData(1, 600, true, 50);
 		GlobalStatistics.Stjarnor = 5;
 		Create<JELevelLoader>();
 		Make<JELevelSuccessSlotItem>(s => (s.typeOfMode, s.number, s.score, s.nbrToDefend, s.scorePerDefendedObject) = (Row.Defend, Label(), Label(), defended, 300));
@@ -110,12 +112,12 @@ public class LevelFlowTests : EngineTest
 		Make<JELevelComplete>(c => (c.scoreNeededOne, c.scoreNeededTwo, c.scoreNeededThree) = (500, 800, 1200));
 		JELevelSuccess results = Results();
 		Host.Steps(5, 1f);
-		Assert.Equal((first ? "40 +200" : "40", "25", first ? "900" : "300"), (results.coinsCollected.text, results.xpCollected.text, results.score.text));
-		Assert.Equal(new[] { first, first, false }, new[] { results.star01, results.star02, results.star03 }.Select(On));
-		Assert.Equal((first ? 240 : 40, first ? 200 : 0, 1, first ? 7 : 5), (GlobalStatistics.CurrentLevel.CoinsCollected, GlobalStatistics.AllaMynt, GlobalStatistics.AllLevelsCompleted, GlobalStatistics.Stjarnor));
+		Assert.Equal((won ? "40 +200" : "40", "25", won ? "900" : "300"), (results.coinsCollected.text, results.xpCollected.text, results.score.text));
+		Assert.Equal(new[] { won, won, false }, new[] { results.star01, results.star02, results.star03 }.Select(On));
+		Assert.Equal((won ? 240 : 40, won ? 200 : 0, 1, starTotal), (GlobalStatistics.CurrentLevel.CoinsCollected, GlobalStatistics.AllaMynt, GlobalStatistics.AllLevelsCompleted, GlobalStatistics.Stjarnor));
 		var saved = new JELevelData(name);
-		Assert.Equal((true, first ? 2 : 1, 900), (saved.LevelCompleted, saved.starsAchieved, saved.bestHighScore));
-		Assert.Equal(new[] { first, first, first, first }, new[] { On(results.onlyOnceOnComplete), On(results.newHighScore), On(results.levelUp), results.nextLevelButton.gameObject.activeSelf });
+		Assert.Equal((true, won ? 2 : 1, won ? 900 : 600), (saved.LevelCompleted, saved.starsAchieved, saved.bestHighScore));
+		Assert.Equal(new[] { first, won, first, first }, new[] { On(results.onlyOnceOnComplete), On(results.newHighScore), On(results.levelUp), results.nextLevelButton.gameObject.activeSelf });
 		Click(results.nextLevelButton);
 		Host.Step();
 		Assert.Equal("L2", Application.loadedLevelName);
