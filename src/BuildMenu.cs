@@ -105,18 +105,18 @@ public class BuildMenu : MonoBehaviour {
 				1
 			));
 
-			GUIManager.Active = mouseOverRect.Contains(new Vector2(
-				tmpTest.x,
-				tmpTest.y
-			)) || new Rect(
+			Rect closeMouseOverRect = new Rect(
 				buffer,
 				Screen.height - height - buttonHeight - buffer,
 				width,
 				height
-			).Contains(new Vector2(
+			);
+			Vector2 mouse = new Vector2(
 				tmpTest.x,
 				tmpTest.y
-			));
+			);
+
+			GUIManager.Active = mouseOverRect.Contains(mouse) || closeMouseOverRect.Contains(mouse);
 
 			GUI.EndGroup();
 		} else {
