@@ -16,14 +16,13 @@ public class JEDragDropItem : MonoBehaviour
 	/// goes back to its owner) or when the icon comes from one of its swapable containers (the two
 	/// icons change places). Refused, or with no container, the icon goes back to its owner (or to
 	/// returnTo when given). With snap the icon is placed at the container's centre, keeping its
-	/// depth. from is the container the icon leaves; by default the one it sits in.
+	/// depth; released over the container it sits in, it goes back to its centre. from is the
+	/// container the icon leaves; by default the one it sits in.
 	/// </summary>
 	public void Drop(bool snap, DragDropContainer container, DragDropContainer from = null, GameObject returnTo = null)
 	{
 		if (from == null && currentOwner != null)
 			from = currentOwner.GetComponent<DragDropContainer>();
-		if (container == from && container != null)
-			return;
 		if (container == null || (container.onlyAllow != null && container.onlyAllow.Length > 0
 			&& System.Array.IndexOf(container.onlyAllow, this) < 0))
 		{

@@ -54,8 +54,8 @@ public class JEGUISelectWeaponSlot : MonoBehaviour {
 	private bool placing = false;
 
 	/// <summary>
-	/// Runs every frame; placing prevents Drop from being repeated while the item is still on its
-	/// way into the container.
+	/// Runs every frame until the item sits in the container; placing prevents Drop from being
+	/// repeated while the item is still on its way into the container.
 	/// </summary>
 	void PlaceVisuals() {
 		if (findContainerAndPlace) {
@@ -79,7 +79,7 @@ public class JEGUISelectWeaponSlot : MonoBehaviour {
 				else if (ddc.OccupiedBy == ddi){
 					placing = false;
 				}
-				findContainerAndPlace = true;
+				findContainerAndPlace = placing;
 			}
 		}
 

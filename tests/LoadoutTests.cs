@@ -84,6 +84,9 @@ public class LoadoutTests : EngineTest
 		Assert.Same(slot.transform, grenade.transform.parent);
 		Assert.Equal(Vector3.zero, grenade.transform.localPosition);
 		Assert.Equal("Grenade", PlayerPrefs.GetString("selectItemSlot1"));
+		Drop(grenade, slot);
+		Assert.Same(slot.transform, grenade.transform.parent);
+		Assert.Equal(Vector3.zero, grenade.transform.localPosition);
 		Drop(bait, slot);
 		Assert.Same(shelf.transform, grenade.transform.parent);
 		Assert.Same(slot.transform, bait.transform.parent);
@@ -124,9 +127,16 @@ public class LoadoutTests : EngineTest
 		Assert.Same(first.transform, hunter.transform.parent);
 		Assert.True(On(set.onInvalid));
 		Assert.False(On(set.onValid));
-		Drop(old, second);
 		Host.Step();
-		Assert.Equal("OldGun", PlayerPrefs.GetString("selectedWeaponSlot1"));
+		Drop(old, first);
+		for (int frame = 0; frame < 3; frame++)
+			Host.Step();
+		Assert.Same(first.transform, old.transform.parent);
+		Assert.Same(shelf.transform, hunter.transform.parent);
+		Assert.Equal("OldGun", PlayerPrefs.GetString("selectedWeaponSlot0"));
+		Drop(hunter, second);
+		Host.Step();
+		Assert.Equal("Hunter", PlayerPrefs.GetString("selectedWeaponSlot1"));
 		Assert.True(On(set.onValid));
 	}
 
