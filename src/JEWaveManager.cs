@@ -136,7 +136,7 @@ public class JEWaveManager : MonoBehaviour {
 		// Reached in the frame the last wave completes. Later frames return at the top, so this
 		// path fires once.
 		if (cWave >= wave.Length) {
-			OnTriggerExtensions.Trigger(onGoalsAchieved);
+			OnTriggerExtensions.Trigger(onWavesComplete);
 		}
 	}
 	

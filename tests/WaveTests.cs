@@ -87,7 +87,7 @@ public class WaveTests : EngineTest
 		label.enabled = false;
 		manager.waveText = new[] { "Wave 1", "Wave 2" };
 		GameObject done = Hidden(), won = Hidden();
-		manager.onGoalsAchieved = Shows(won);
+		manager.onWavesComplete = Shows(won);
 		JEWave first = Wave(done, 1f, 2f), second = Wave(Hidden(), 0.5f);
 		manager.wave = new[] { first, second };
 		Assert.Equal("000011112222", Frames(12, () => SpawnSystem.totalAlive));
