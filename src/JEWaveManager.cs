@@ -21,7 +21,6 @@ public class JEWaveManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		OnEnable();
 	}
 	
 	/// <summary>

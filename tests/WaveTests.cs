@@ -82,14 +82,15 @@ public class WaveTests : EngineTest
 	public void WavesShowLabelSpawnAfterCountdownsAndAdvanceWhenTargetsDie()
 	{
 		SpawnSystem.totalAlive = 0;
-		var manager = Create<JEWaveManager>();
-		UILabel label = manager.waveLabel = Create<UILabel>();
+		UILabel label = Create<UILabel>();
 		label.enabled = false;
-		manager.waveText = new[] { "Wave 1", "Wave 2" };
 		GameObject done = Hidden(), won = Hidden();
-		manager.onWavesComplete = Shows(won);
 		JEWave first = Wave(done, 1f, 2f), second = Wave(Hidden(), 0.5f);
-		manager.wave = new[] { first, second };
+		Make<JEWaveManager>(m =>
+		{
+			(m.waveLabel, m.waveText, m.onWavesComplete) = (label, new[] { "Wave 1", "Wave 2" }, Shows(won));
+			m.wave = new[] { first, second };
+		});
 		Assert.Equal("000011112222", Frames(12, () => SpawnSystem.totalAlive));
 		Assert.Equal((true, true, "Wave 1", false, false), (first.gameObject.activeSelf, label.enabled, label.text, second.gameObject.activeSelf, done.activeSelf));
 		KillTargets();
@@ -99,6 +100,18 @@ public class WaveTests : EngineTest
 		KillTargets();
 		Host.Steps(3, 0.25f);
 		Assert.True(won.activeSelf);
+	}
+
+	[Fact]
+	public void StartingManagerFiresTheFirstWavesActivationOnce()
+	{
+		GameObject shown = Hidden();
+		var wave = Create<JEWave>();
+		wave.activated = Shows(shown);
+		wave.activated.delay = 0.5f;
+		Make<JEWaveManager>(m => m.wave = new[] { wave });
+		Host.Steps(2, 0.25f);
+		Assert.True(shown.activeSelf);
 	}
 
 	[Theory]
