@@ -112,10 +112,9 @@ public class JEWaveManager : MonoBehaviour {
 				enabled = false;
 				
 			}
-
 			// Failure works as an OR: one met fail condition, level-wide or wave-wide, fails the
-			// level.
-			if (AllComplete(failScenarios,false,true) || AllComplete(wave[cWave].failScenarios,false,true)) {
+			// level, unless its goals were achieved in this same check.
+			else if (AllComplete(failScenarios,false,true) || AllComplete(wave[cWave].failScenarios,false,true)) {
 				OnTriggerExtensions.Trigger(onFailed);
 				enabled = false;
 			}
