@@ -19,8 +19,8 @@ public class JELevelCompletedTrigger : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every started trigger registers here so ReRunAllChecks can re-evaluate all of them. This
-    /// class only adds entries.
+    /// Every started trigger registers here so ReRunAllChecks can re-evaluate all of them, and
+    /// leaves when it is destroyed.
     /// </summary>
     public static List<JELevelCompletedTrigger> levelCompleteChecks = new List<JELevelCompletedTrigger>();
 
@@ -30,6 +30,10 @@ public class JELevelCompletedTrigger : MonoBehaviour {
         // triggers on start.
         TriggerCheck();
         levelCompleteChecks.Add(this);
+    }
+
+    void OnDestroy() {
+        levelCompleteChecks.Remove(this);
     }
 
     public void TriggerCheck() {

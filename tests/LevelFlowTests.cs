@@ -174,4 +174,13 @@ public class LevelFlowTests : EngineTest
 		JELevelCompletedTrigger.ReRunAllChecks();
 		Assert.Equal(fires, On(check.completedTriggers[0]));
 	}
+
+	[Fact]
+	public void CompletedTriggerLeavesTheChecksWhenALoadDestroysIt()
+	{
+		Make<JELevelCompletedTrigger>(c => (c.requiredlevelName, c.completedTriggers) = ("L1", new[] { Trig() }));
+		Host.Step();
+		Load("Level");
+		Assert.Empty(JELevelCompletedTrigger.levelCompleteChecks);
+	}
 }
