@@ -69,7 +69,6 @@ namespace Assets.Scripts.Health
 			obj = Globals.GetTopParent (obj);
 			List<OnTriggerInteraction> list = new List<OnTriggerInteraction> ();
 			list.AddRange (obj.GetComponentsInChildren<OnTriggerInteraction> (false));
-			list.AddRange (obj.GetComponents<OnTriggerInteraction> ());
 			for (int i = 0; i < list.Count; i++) {
 				if (list [i].actionTrigger.Contains (this.action)) {
 					list [i].OnTrigger (false);
