@@ -93,6 +93,10 @@ public static JESniperAdditiveGameLoading active;
 		
 		GameObject rootScene = GameObject.Find("SceneGameLogic");
 	
+		if (rootScene == null) {
+			throw new UnityException("No Weapons Found!");
+		}
+	
 		GameObject guiSniperCamera = rootScene.transform.Search("UI_Camera").gameObject;
 		
 		jeGUICamera = rootScene.transform.Search("JEGUICamera").gameObject;
@@ -108,10 +112,6 @@ public static JESniperAdditiveGameLoading active;
 		}
 	
 		jeGUICamera.transform.localRotation = Quaternion.Euler(0,guiCameraLightRotation,0);
-	
-		if (rootScene == null) {
-			throw new UnityException("No Weapons Found!");
-		}
 				
 		JEMenuConnector jeMenuConnector = rootScene.GetComponent<JEMenuConnector>();
 		
@@ -146,7 +146,7 @@ public static JESniperAdditiveGameLoading active;
 		jeMenusPlaceholder.transform.localPosition = Vector3.zero;
 		jeMenusPlaceholder.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		
-		GameObject pauseMenu = jeMenusPlaceholder.transform.Search("01 Prefab_Pause").gameObject;
+		GameObject pauseMenu = jeMenusPlaceholder.transform.Search("01 Prefab_Pause")?.gameObject;
 		
 		if (pauseMenu == null) {
 			throw new UnityException("No Pause menu!");
@@ -160,7 +160,7 @@ public static JESniperAdditiveGameLoading active;
 		// The pause button from the control scene fires the pause trigger.
 		jeMenuConnector.connectPauseWithButtonOnClick.onClick = pauseTrigger;
 		
-		GameObject gameoverMenu = jeMenusPlaceholder.transform.Search("02 Prefab_GameOver").gameObject;
+		GameObject gameoverMenu = jeMenusPlaceholder.transform.Search("02 Prefab_GameOver")?.gameObject;
 		
 		if (gameoverMenu == null) {
 			throw new UnityException("No Gameover menu!");
@@ -170,7 +170,7 @@ public static JESniperAdditiveGameLoading active;
 		
 		gameoverTrigger.activate = new UnityEngine.Object[]{gameoverMenu,triggerInteractions[0]};
 		
-		GameObject victoryMenu = jeMenusPlaceholder.transform.Search("03 Prefab_Victory").gameObject;
+		GameObject victoryMenu = jeMenusPlaceholder.transform.Search("03 Prefab_Victory")?.gameObject;
 		
 		if (victoryMenu == null) {
 			throw new UnityException("No Victory menu!");
