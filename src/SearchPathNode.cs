@@ -48,7 +48,7 @@ public class SearchPathNode : MonoBehaviour {
 	public void CalculateAlternatives(float size)
 	{
 		// With size = GridSpacing * 2 this gives 2, so xOff = 2, maxMagnitude = 16, and offsets
-		// run from -2 to 1.
+		// run from -2 to 2.
 		float searchAreaMultiplier = size * 2f / Globals.GridSpacing * 0.5f;
 		
 		int xOff = (int)(searchAreaMultiplier + 0.5f);
@@ -59,9 +59,9 @@ public class SearchPathNode : MonoBehaviour {
 		
 		float maxMagnitude = searchAreaMultiplier * 2 * (searchAreaMultiplier * 2);
 		
-		for (int x = -xOff; x < xOff; x++)
+		for (int x = -xOff; x <= xOff; x++)
 		{
-			for (int y = -yOff; y < yOff; y++)
+			for (int y = -yOff; y <= yOff; y++)
 			{
 				Vector2 offset = new Vector2(x, y);
 				
