@@ -84,7 +84,10 @@ public class HumanActions : ActionBase
             this.humanBase.POIController.SetPOITarget(poiLoc);
             return true;
         }
-        this.humanBase.POIController.SetPOITarget(null);
+        if (this.humanBase != null)
+        {
+            this.humanBase.POIController.SetPOITarget(null);
+        }
         return false;
     }
 
