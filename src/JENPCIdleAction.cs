@@ -17,8 +17,8 @@ public class JENPCIdleAction : JENPCAction {
         return completed;
     }
     /// <summary>
-    /// The first call pins the movement goal to the current position so any earlier movement goal
-    /// is replaced.
+    /// The first call after the action is set pins the movement goal to the current position so
+    /// any earlier movement goal is replaced.
     /// </summary>
     public override bool Execute(JENPCBase npc)
     {
@@ -63,12 +63,13 @@ public class JENPCIdleAction : JENPCAction {
     {        
     }
     /// <summary>
-    /// initalized is not reset here, so the position goal is only set on the first Execute.
+    /// initalized is reset here, so the next Execute sets the position goal again.
     /// </summary>
     public override void ActionSet()
     {
         started = false;
         completed = false;
+        initalized = false;
     }
     public override void ActionRemoved()
     {
