@@ -23,9 +23,11 @@ public class MissileTurret : MonoBehaviour {
 	
 	void Start () {
 		// These empty helper objects give the wanted pan and tilt rotations, which the pivots then
-		// ease towards.
+		// ease towards; they sit under the turret so they go when it is destroyed.
 		aim_Pan = new GameObject().transform;
 		aim_Tilt = new GameObject().transform;
+		aim_Pan.parent = gameObject.transform;
+		aim_Tilt.parent = gameObject.transform;
 		
 		aim_Pan.position = gameObject.transform.position;
 		aim_Pan.rotation = gameObject.transform.rotation;
@@ -99,9 +101,8 @@ public class MissileTurret : MonoBehaviour {
 		if (muzzlePositions == null || muzzlePositions.Length <= 0)
 			return;
 		
-		// The float Range excludes its maximum in practice, so the cast yields 0 to Length minus
-		// 1.
-		int randomMuzzleIndex = (int)Random.Range(0.0f, (float)muzzlePositions.Length);
+		// The int Range excludes its maximum, so the index runs from 0 to Length minus 1.
+		int randomMuzzleIndex = Random.Range(0, muzzlePositions.Length);
 		
 		
 		if (muzzleEffect != null)
