@@ -39,8 +39,9 @@ public class JENPCUnityNavMeshAgent : IJEMovement {
     {
         deltaPosition = gameObject.transform.position - lastPosition;
 
-        // Speed measured from actual displacement, e.g. 0.05 units in a 0.02 s frame gives 2.5.
-        activeSpeed = Vector3.Distance(gameObject.transform.position, lastPosition) / Time.deltaTime;
+        // Speed measured from actual displacement, e.g. 0.05 units in a 0.02 s frame gives 2.5;
+        // a paused frame (no time passed) gives 0.
+        activeSpeed = Time.deltaTime > 0f ? Vector3.Distance(gameObject.transform.position, lastPosition) / Time.deltaTime : 0f;
 
         lastPosition = gameObject.transform.position;
 
