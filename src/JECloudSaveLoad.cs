@@ -492,7 +492,7 @@ public class JECloudSaveLoad : MonoBehaviour
 		} 
 		
 		// The startup pass loads, saves once loading completes, then stops. It stops early on
-		// out-of-sync data or a failed load.
+		// out-of-sync data, a failed load or a timed-out load or save.
 		if (IsAuthenticated && autoLoadSave && !userClicked)
 		{
 				switch( autoLoadSaveState)
@@ -502,7 +502,7 @@ public class JECloudSaveLoad : MonoBehaviour
 						LoadClicked(null, false);
 						break;
 					case CloudState.Loading:
-					if (saveClass.dataOutOfSync==true || saveClass.cloudState == CloudState.LoadingFailed)
+					if (saveClass.dataOutOfSync==true || saveClass.cloudState == CloudState.LoadingFailed || saveClass.cloudState == CloudState.Ready)
 					{
 						if (saveClass.dataOutOfSync)
 						{
@@ -529,11 +529,12 @@ public class JECloudSaveLoad : MonoBehaviour
 					}
 					break;
 					case CloudState.Saving:
-						if (saveClass.cloudState == CloudState.SavingComplete || saveClass.cloudState == CloudState.SavingFailed)
+						if (saveClass.cloudState == CloudState.SavingComplete || saveClass.cloudState == CloudState.SavingFailed || saveClass.cloudState == CloudState.Ready)
 						{
 							autoLoadSave = false;
 							OnTriggerExtensions.Trigger(finishedCloudAccess);	
-							OnTriggerExtensions.Trigger(dataUpToDate);
+							if (saveClass.saveComplete && saveClass.saveSuccess)
+								OnTriggerExtensions.Trigger(dataUpToDate);
 							// lets reset the status variables for the next time
 							saveClass.loadComplete = false;
 							saveClass.saveComplete = false;

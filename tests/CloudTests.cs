@@ -133,6 +133,42 @@ public class CloudTests : EngineTest
 		Assert.True(On(failed));
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AStartupPassThatTimesOutEndsAndAfterASaveACoinChangeSavesAgain(bool load)
+	{
+		JECloudSaveLoad c = Cloud(true);
+		c.timeout = 1;
+		c.accessingCloud = Trig();
+		Slot = Block(2);
+		PlayGamesPlatform.Instance.responding = !load;
+		Host.Step();
+		PlayGamesPlatform.Instance.responding = false;
+		Host.Steps(2);
+		Host.Step(1.5f);
+		((GameObject)c.accessingCloud.activate[0]).SetActive(false);
+		Host.Step();
+		Assert.False(On(c.accessingCloud));
+		if (load) return;
+		PlayGamesPlatform.Instance.responding = true;
+		GlobalStatistics.AllaMynt = 777;
+		Host.Step();
+		Assert.Equal(777, BitConverter.ToInt32(Slot, 8));
+	}
+
+	[Fact]
+	public void AnAutomaticSaveThatMeetsNewerCloudDataAsksToLoadAndDoesNotSayUpToDate()
+	{
+		JECloudSaveLoad c = Cloud(true);
+		Slot = Block(2);
+		Host.Step();
+		Slot = Block(5);
+		Host.Steps(4);
+		Assert.False(On(c.dataUpToDate));
+		Assert.True(On(c.doYouWantToLoad));
+	}
+
 	static SavedGameClient Games { get { return (SavedGameClient)PlayGamesPlatform.Instance.SavedGame; } }
 
 	static JENewCloudSaveLoad Saves()
