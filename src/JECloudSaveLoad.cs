@@ -158,8 +158,8 @@ public class JECloudSaveLoad : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// saveVersion is stored locally only when no newer cloud data was flagged. Otherwise the
-		/// save is reported as failed and Update goes on to the load prompt.
+		/// saveVersion is stored locally only when the save succeeded and no newer cloud data was
+		/// flagged. Newer cloud data reports the save as failed and Update goes on to the load prompt.
 		/// </summary>
 		public void OnStateSaved(bool success, int slot)
 		{
@@ -168,7 +168,8 @@ public class JECloudSaveLoad : MonoBehaviour
 							
 				this.saveComplete = true;
 				this.saveSuccess = success;
-				JEDataAccess.SetInt("saveVersion", this.saveVersion);	
+				if (success)
+					JEDataAccess.SetInt("saveVersion", this.saveVersion);	
 				saveStepping = false;	
 				cloudState = JECloudSaveLoad.CloudState.SavingComplete;
 			} else

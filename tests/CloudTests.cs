@@ -169,6 +169,16 @@ public class CloudTests : EngineTest
 		Assert.True(On(c.doYouWantToLoad));
 	}
 
+	[Fact]
+	public void AFailedSaveKeepsTheLocalSaveVersion()
+	{
+		JECloudSaveLoad c = Cloud();
+		PlayerPrefs.SetInt("saveVersion", 4);
+		PlayGamesPlatform.Instance.SignOut();
+		Click(c.saveButton);
+		Assert.Equal(4, PlayerPrefs.GetInt("saveVersion", 0));
+	}
+
 	static SavedGameClient Games { get { return (SavedGameClient)PlayGamesPlatform.Instance.SavedGame; } }
 
 	static JENewCloudSaveLoad Saves()
