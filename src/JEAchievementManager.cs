@@ -130,8 +130,8 @@ public class JEAchievementManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reads the stored count, then a bool for each enum index not above that count. Indices above
-	/// it keep their current flag. The read position must end where Serialize stopped, or every
+	/// Reads the stored count, then a bool for each enum index below that count. Indices at or
+	/// above it keep their current flag. The read position must end where Serialize stopped, or every
 	/// later section is misread.
 	/// </summary>
 	public static int Deserialize (string nameOfAchievementManager, byte[] data, int startPos)
@@ -141,7 +141,7 @@ public class JEAchievementManager : MonoBehaviour {
 		int achievement = 0;
 		foreach (string i in achievements)
 		{
-			if (recArrayLength >= achievement)
+			if (recArrayLength > achievement)
 				JEDataAccess.SetBool(nameOfAchievementManager+achievement.ToString(), JEDataSerialization.DeserializeBool(data, ref startPos));
 			achievement++;
 		}

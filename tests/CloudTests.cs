@@ -179,6 +179,16 @@ public class CloudTests : EngineTest
 		Assert.Equal(4, PlayerPrefs.GetInt("saveVersion", 0));
 	}
 
+	[Fact]
+	public void AnAchievementSectionSavedWithFewerAchievementsIsReadToItsEnd()
+	{
+		byte[] data = new byte[80];
+		int end = JEDataSerialization.Serialize(data, JEDataSerialization.Serialize(data, 0, 1), true);
+		JEDataSerialization.Serialize(data, end, 12345);
+		Assert.Equal(end, JEAchievementManager.Deserialize("Mgr", data, 0));
+		Assert.True(JEDataAccess.GetBool("Mgr0"));
+	}
+
 	static SavedGameClient Games { get { return (SavedGameClient)PlayGamesPlatform.Instance.SavedGame; } }
 
 	static JENewCloudSaveLoad Saves()
