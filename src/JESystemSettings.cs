@@ -203,11 +203,11 @@ public class JESystemSettings : MonoBehaviour
 	
 	void LateUpdate()
 	{   		
-		// Before Init, waits for the display resolution to change from its value in Awake.
+		// Init runs at the first LateUpdate, whether or not the display resolution has changed
+		// since Awake.
 		if(!inited)
 		{
-			if(startX != Screen.currentResolution.width || startY != Screen.currentResolution.height)
-				Init();
+			Init();
 		}
 		else
 		{

@@ -6,12 +6,15 @@ using Tier = JEUIRootScreenSizeModifier.ScreenSizeGroups;
 
 public class SettingsTests : EngineTest
 {
-	[Fact]
-	public void SystemSettingsApplyTheSavedLevelKeepLandscapeAndSaveChanges()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void SystemSettingsApplyTheSavedLevelKeepLandscapeAndSaveChanges(bool displayKnownAtAwake)
 	{
 		foreach (string name in new[] { "inited", "startupResSet" })
 			typeof(JESystemSettings).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		PlayerPrefs.SetInt("currentScreenRes", (int)Level.medium);
+		if (displayKnownAtAwake) Host.SetDisplay(800, 600, 0f);
 		JESystemSettings settings = Create<JESystemSettings>();
 		settings.targetFrameRate = 30;
 		Host.SetDisplay(800, 600, 0f);
