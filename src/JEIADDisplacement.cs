@@ -19,10 +19,11 @@ public class JEIADDisplacement : MonoBehaviour {
 		{
 			currentMove = movementCurve.Evaluate(time);
 			// Curve output is clamped at 1 while the banner is up or debug is set, and at 0
-			// otherwise.
+			// otherwise; time stops at the end it reaches, so a long wait there adds no delay.
 			if(currentMove >= 1)
 				currentMove = 1;
-			time += Time.deltaTime;
+			else
+				time += Time.deltaTime;
 		}
 		else
 		{
@@ -31,7 +32,7 @@ public class JEIADDisplacement : MonoBehaviour {
 				currentMove = 0;
 			// Without this, time stays put and the elements keep their shifted position after the
 			// banner goes.
-			if(revertPositionOnFailedAd)
+			else if(revertPositionOnFailedAd)
 				time -= Time.deltaTime;
 		}
 		var moveAmount = currentMove * amount;

@@ -124,9 +124,10 @@ public class UITests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(true, 10f)]
-	[InlineData(false, 90f)]
-	public void AdDisplacementMovesUpWhileTheBannerIsUp(bool revert, float endY)
+	[InlineData(true, 10f, 4)]
+	[InlineData(false, 90f, 4)]
+	[InlineData(true, 10f, 40)]
+	public void AdDisplacementMovesUpWhileTheBannerIsUp(bool revert, float endY, int upSteps)
 	{
 		JEIADDisplacement shift = Create<JEIADDisplacement>();
 		shift.movementCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
@@ -138,7 +139,7 @@ public class UITests : EngineTest
 		AdMobPluginDemoScript.CreateAd();
 		Host.Steps(2, 0.5f);
 		Assert.InRange(item.transform.localPosition.y, 11f, 89f);
-		Host.Steps(4, 0.5f);
+		Host.Steps(upSteps, 0.5f);
 		Assert.Equal(new Vector3(5f, 90f, 0f), item.transform.localPosition);
 		AdMobPluginDemoScript.DisableAd();
 		Host.Steps(8, 0.5f);
