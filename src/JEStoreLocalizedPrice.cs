@@ -15,6 +15,8 @@ public class JEStoreLocalizedPrice : MonoBehaviour {
 		if (activeObject != null) {
 			// An empty price means none is known, so the fallback object shows instead.
 			activeObject.SetActive(localizedPrice != string.Empty);
+		}
+		if (noInfoFoundObject != null) {
 			noInfoFoundObject.SetActive(localizedPrice == string.Empty);
 		}
 	}
