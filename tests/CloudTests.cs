@@ -133,6 +133,62 @@ public class CloudTests : EngineTest
 		Assert.True(On(failed));
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AStartupPassThatTimesOutEndsAndAfterASaveACoinChangeSavesAgain(bool load)
+	{
+		JECloudSaveLoad c = Cloud(true);
+		c.timeout = 1;
+		c.accessingCloud = Trig();
+		Slot = Block(2);
+		PlayGamesPlatform.Instance.responding = !load;
+		Host.Step();
+		PlayGamesPlatform.Instance.responding = false;
+		Host.Steps(2);
+		Host.Step(1.5f);
+		((GameObject)c.accessingCloud.activate[0]).SetActive(false);
+		Host.Step();
+		Assert.False(On(c.accessingCloud));
+		if (load) return;
+		PlayGamesPlatform.Instance.responding = true;
+		GlobalStatistics.AllaMynt = 777;
+		Host.Step();
+		Assert.Equal(777, BitConverter.ToInt32(Slot, 8));
+	}
+
+	[Fact]
+	public void AnAutomaticSaveThatMeetsNewerCloudDataAsksToLoadAndDoesNotSayUpToDate()
+	{
+		JECloudSaveLoad c = Cloud(true);
+		Slot = Block(2);
+		Host.Step();
+		Slot = Block(5);
+		Host.Steps(4);
+		Assert.False(On(c.dataUpToDate));
+		Assert.True(On(c.doYouWantToLoad));
+	}
+
+	[Fact]
+	public void AFailedSaveKeepsTheLocalSaveVersion()
+	{
+		JECloudSaveLoad c = Cloud();
+		PlayerPrefs.SetInt("saveVersion", 4);
+		PlayGamesPlatform.Instance.SignOut();
+		Click(c.saveButton);
+		Assert.Equal(4, PlayerPrefs.GetInt("saveVersion", 0));
+	}
+
+	[Fact]
+	public void AnAchievementSectionSavedWithFewerAchievementsIsReadToItsEnd()
+	{
+		byte[] data = new byte[80];
+		int end = JEDataSerialization.Serialize(data, JEDataSerialization.Serialize(data, 0, 1), true);
+		JEDataSerialization.Serialize(data, end, 12345);
+		Assert.Equal(end, JEAchievementManager.Deserialize("Mgr", data, 0));
+		Assert.True(JEDataAccess.GetBool("Mgr0"));
+	}
+
 	static SavedGameClient Games { get { return (SavedGameClient)PlayGamesPlatform.Instance.SavedGame; } }
 
 	static JENewCloudSaveLoad Saves()
