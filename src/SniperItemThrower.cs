@@ -348,7 +348,7 @@ public class SniperItemThrower : MonoBehaviour
             {
                 //Not in use anymore, but not thrown...
 
-                if (!willThrow)
+                if (!sniperScope.throwItem)
                 {
                     lastAim = sniperScope.enableAim;
                 }

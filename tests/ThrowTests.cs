@@ -107,4 +107,27 @@ public class ThrowTests : EngineTest
 		Assert.True((thrown.transform.position - new Vector3(0f, 0f, 6f)).magnitude < 1f, thrown.transform.position.ToString());
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
+
+	[Fact]
+	public void ATouchAimDraggedBackBelowTheRangeAndReleasedThrowsNothingAndGivesTheScopeItsAimBack()
+	{
+		var thrower = Level(true);
+		ButtonClicked button = binder.itemButtonSelection;
+		Host.Step();
+		UICamera.currentTouch = new UICamera.MouseOrTouch { pos = new Vector2(Screen.width / 2f, 0f) };
+		button.SendMessage("OnPress", true);
+		Host.Step();
+		UICamera.currentTouch.delta = new Vector2(0f, 2f);
+		Host.Step();
+		Assert.False(thrower.sniperScope.enableAim);
+		UICamera.currentTouch.delta = new Vector2(0f, -2f);
+		Host.Step();
+		UICamera.currentTouch.delta = Vector2.zero;
+		button.SendMessage("OnPress", false);
+		Host.Steps(2, 0.1f);
+		Assert.Equal(2, grenade.itemsOnLevel);
+		Assert.Empty(thrower.thrownObjs);
+		Assert.True(thrower.sniperScope.enableAim);
+		Assert.False(thrower.sniperScope.throwItem);
+	}
 }
