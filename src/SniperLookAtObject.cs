@@ -34,6 +34,7 @@ public class SniperLookAtObject : MonoBehaviour
 	{
 		this.currentNode = 0;
 		this.runningTime = 0f;
+		this.initalSet = false;
 		if(this.lookAtNodes == null)
         {
 			base.enabled = false;
@@ -67,7 +68,7 @@ public class SniperLookAtObject : MonoBehaviour
 
         int node = this.currentNode;
 
-        Transform activeTransform = lookAtNodes[node].lookDestination.transform;
+        Transform activeTransform = lookAtNodes[node].lookDestination == null ? null : lookAtNodes[node].lookDestination.transform;
         if(activeTransform == null)
         {
             return;
