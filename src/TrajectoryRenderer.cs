@@ -38,8 +38,9 @@ public class TrajectoryRenderer : MonoBehaviour {
     public Vector3 BallisticVel(Vector3 target, Transform start, float minimumMagnitude) {
         // If it's closer than allowed, push it further.
         if((target - start.position).magnitude < minimumMagnitude) {
-           // Moves the target along the same direction to exactly minimumMagnitude away.
-           target = start.position + (target - start.position) * (minimumMagnitude / (target - start.position).magnitude);
+           // Moves the target along the same direction to exactly minimumMagnitude away. A target
+           // on the start has no direction and stays there.
+           target = start.position + (target - start.position).normalized * minimumMagnitude;
         }
 
         // Gets distance, horizontal
