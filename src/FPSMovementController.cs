@@ -11,7 +11,7 @@ public class FPSMovementController : MonoBehaviour
     public class TouchExtended
     {
         public UIJoystick controller;
-        public bool firstTouch;
+        public bool firstTouch = true;
         public Vector2 intialTouchDelta;
         public float deltaDistance;
     }
@@ -516,7 +516,10 @@ public class FPSMovementController : MonoBehaviour
         }
         else
         {
-
+            if (touchController != null)
+            {
+                touchController.firstTouch = true;
+            }
 
             if (Input.GetKey(KeyCode.W))
             {
