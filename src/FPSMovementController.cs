@@ -146,14 +146,14 @@ public class FPSMovementController : MonoBehaviour
         if (this.moving || this.headMovementTime > 0.01f)
         {
             // Past the last key the time wraps to 0, making the curve loop; speed scales bob rate
-            // through movementFactor.
+            // through movementFactor, and once stopped the bob runs at full rate to the wrap.
             if (Extensions.LastKeyFrameTime(this.headMovementWalkY) < this.headMovementTime)
             {
                 this.headMovementTime = 0;
             }
             else
             {
-                this.headMovementTime += Time.deltaTime * this.movementFactor;
+                this.headMovementTime += Time.deltaTime * (this.moving ? this.movementFactor : 1f);
             }
             height += headMovementWalkY.Evaluate(this.headMovementTime) * this.headBobFactor;
         }
