@@ -257,14 +257,14 @@ public class SniperMouse : MonoBehaviour
                 }
                 Vector2 dest = test - desiredPosition;
                 // This is a damped spring pulling the actual rotation toward desiredPosition. The
-                // velocity is integrated per substep, but it is added to the rotation unscaled, so
-                // more substeps mean more travel.
+                // velocity is integrated per substep and added to the rotation in proportion to
+                // the substep's share of 1/60 s, so travel does not depend on the frame rate.
                 Vector2 Fspring = -Stiffness * (dest) - Damping * cameraVelocity;
                 Vector2 acceleration = Fspring / Mass;
                 cameraVelocity += acceleration * deltaTime;
 
-                rotationX += cameraVelocity.x;
-                rotationY += cameraVelocity.y;
+                rotationX += cameraVelocity.x * deltaTime / invMaxFrame;
+                rotationY += cameraVelocity.y * deltaTime / invMaxFrame;
             }
             
             if (!useTouch && Input.touchCount == 0)
