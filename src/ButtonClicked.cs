@@ -153,7 +153,7 @@ public class ButtonClicked : MonoBehaviour
 		if(_clickedInternal == true && _isPushedInternal == false)
 		{
 			_clickedInternal = false;
-			if(doReset)
+			if(doReset && onRelease != null)
 			{
 				onRelease.ResetTrigger();	
 			}else
@@ -187,7 +187,7 @@ public class ButtonClicked : MonoBehaviour
 		if(_clickedInternal == false && isPressed)
 		{
 			_clickedInternal = true;
-			if(doReset)
+			if(doReset && onPress != null)
 			{
 				onPress.ResetTrigger();
 			}else

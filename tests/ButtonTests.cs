@@ -57,6 +57,21 @@ public class ButtonTests : EngineTest
 	}
 
 	[Fact]
+	public void ResettingButtonWithoutPressOrReleaseTriggerReportsPressAndRelease()
+	{
+		var b = Create<ButtonClicked>();
+		b.doReset = true;
+		var reported = new System.Collections.Generic.List<bool>();
+		b.OnInternalClick += (sender, pressed) => reported.Add(pressed);
+		UICamera.currentTouch = new UICamera.MouseOrTouch();
+		b.SendMessage("OnPress", true);
+		b.SendMessage("OnPress", false);
+		Host.Step();
+		Assert.Equal(new[] { true, false }, reported);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void EscapeAndClickKeyClickButtons()
 	{
 		ButtonClicked.buttonActivationList.Clear();
