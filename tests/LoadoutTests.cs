@@ -141,6 +141,26 @@ public class LoadoutTests : EngineTest
 	}
 
 	[Fact]
+	public void WeaponSlotRestoresAgainWhenTheSelectionSceneLoadsAgain()
+	{
+		JEGUISelectWeaponSlot.guiSelectWeapons.Clear();
+		PlayerPrefs.SetString("selectedWeaponSlot0", "Hunter");
+		JEGUISelectWeapon hunter = null;
+		JEGUISelectWeaponSlot slot = null;
+		Host.AddLevel("Weapons", () =>
+		{
+			hunter = Icon<JEGUISelectWeapon>(new GameObject(), w => w.weaponType = Weapon.Hunter);
+			slot = Slot<JEGUISelectWeaponSlot>(s => s.weaponSlot = 0);
+		});
+		for (int load = 0; load < 2; load++)
+		{
+			Application.LoadLevel("Weapons");
+			Host.Steps(2);
+			Assert.Same(slot.transform, hunter.transform.parent);
+		}
+	}
+
+	[Fact]
 	public void AssignUnassignsTheSlotsOthers()
 	{
 		JEWeaponAssign.weaponAssigners.Clear();
