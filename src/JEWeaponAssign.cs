@@ -35,6 +35,10 @@ public class JEWeaponAssign : MonoBehaviour {
 		localAssignRef = tFound;
 	}
 
+	void OnDestroy() {
+		localAssignRef.Remove(this);
+	}
+
 	void Start() {
 		assignButton.OnFullButtonClick += AssignNotificationStatus;
 		unassignButton.OnFullButtonClick += UnAssignNotificationStatus;

@@ -176,6 +176,20 @@ public class LoadoutTests : EngineTest
 	}
 
 	[Fact]
+	public void AssignersOfAReloadedSceneReplaceTheOldOnes()
+	{
+		JEWeaponAssign.weaponAssigners.Clear();
+		JEWeaponAssign hunter = null, old = null;
+		Host.AddLevel("Weapons", () => { hunter = Assigner(Weapon.Hunter); old = Assigner(Weapon.OldGun); });
+		for (int load = 0; load < 2; load++)
+		{
+			Application.LoadLevel("Weapons");
+			Host.Step();
+		}
+		Assert.Equal(new[] { hunter, old }, JEWeaponAssign.weaponAssigners["0"]);
+	}
+
+	[Fact]
 	public void FrontMenuUsesTheHighestBoughtLevel()
 	{
 		PlayerPrefs.SetString("selectedWeaponSlot0", "Hunter");
