@@ -7,7 +7,7 @@ using Assets.Scripts.GUI.NGUI;
 [AddComponentMenu("NGUI/JEExtensions/Tween/AlphaALL")]
 public class JETweenAllAlpha : UITweener
 {
-	float cAlpha = 0;
+	float cAlpha = 1;
 	Transform mTrans;
 	UIWidget[] mWidgets;
 	UIPanel mPanel = null;
@@ -38,10 +38,10 @@ public class JETweenAllAlpha : UITweener
 	/// Start the tweening operation.
 	/// </summary>
 
-	static public TweenAlpha Begin (GameObject go, float duration, float alpha)
+	static public JETweenAllAlpha Begin (GameObject go, float duration, float alpha)
 	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
+		JETweenAllAlpha comp = UITweener.Begin<JETweenAllAlpha>(go, duration);
+		comp.from = comp.alpha;
 		comp.to = alpha;
 
 		// A non-positive duration applies the end value at once and stops the tween.

@@ -25,11 +25,11 @@ public class JETweenRelativePosition : UITweener
 	/// Start the tweening operation.
 	/// </summary>
 
-	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos)
+	static public JETweenRelativePosition Begin (GameObject go, float duration, Vector3 pos)
 	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.from = comp.position;
-		comp.to = pos;
+		JETweenRelativePosition comp = UITweener.Begin<JETweenRelativePosition>(go, duration);
+		comp.rFrom = comp.position;
+		comp.rTo = pos;
 
 		// A zero or negative duration jumps straight to the end and stops the tween.
 		if (duration <= 0f)

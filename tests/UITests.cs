@@ -62,6 +62,22 @@ public class UITests : EngineTest
 	}
 
 	[Fact]
+	public void BeginFadesTheChildWidgetsAndMovesRelatively()
+	{
+		var go = new GameObject("Menu");
+		go.transform.localPosition = new Vector3(20f, 5f, 0f);
+		UIWidget widget = Create<UIWidget>("Widget", go.transform);
+		Assert.IsType<JETweenAllAlpha>(JETweenAllAlpha.Begin(go, 1f, 0f));
+		Assert.IsType<JETweenRelativePosition>(JETweenRelativePosition.Begin(go, 1f, new Vector3(100f, 5f, 0f)));
+		Host.Step(0.2f);
+		Assert.InRange(widget.alpha, 0.3f, 0.8f);
+		Assert.InRange(go.transform.localPosition.x, 30f, 90f);
+		Host.Steps(10, 0.1f);
+		Assert.Equal(0f, widget.alpha);
+		Assert.True(go.transform.localPosition == new Vector3(100f, 5f, 0f));
+	}
+
+	[Fact]
 	public void RelativePositionMovesBetweenItsPoints()
 	{
 		JETweenRelativePosition tween = Create<JETweenRelativePosition>();
