@@ -6,6 +6,7 @@ public class EconomyIncome : EconomyModifier {
 	private float executionTime = 0;
 	private float executionTimeFullTime = 0;
 	private float invExecutionTotalTime = 0;
+	private int advancedFrame = -1;
 	public Vector3 intialOffset = new Vector3(0, 2.3f, 0);
 	public List<Vector3> offsets = new List<Vector3>();
 	public List<Vector2> fadeTimeAmount = new List<Vector2>();
@@ -156,9 +157,14 @@ public class EconomyIncome : EconomyModifier {
 		
 		GUI.color = Color.white;
 		
-		// Time advances only while OnGUI runs, which can be several times per frame.
-		executionTime += Time.deltaTime * invExecutionTotalTime;
-		executionTimeFullTime += Time.deltaTime;
+		// Time advances only while OnGUI runs, and once a frame although OnGUI can run several
+		// times per frame.
+		if(advancedFrame != Time.frameCount)
+		{
+			advancedFrame = Time.frameCount;
+			executionTime += Time.deltaTime * invExecutionTotalTime;
+			executionTimeFullTime += Time.deltaTime;
+		}
 		
 		GUI.depth = storedGUIDepth;
 	}
