@@ -141,6 +141,26 @@ public class LoadoutTests : EngineTest
 	}
 
 	[Fact]
+	public void WeaponSlotRestoresAgainWhenTheSelectionSceneLoadsAgain()
+	{
+		JEGUISelectWeaponSlot.guiSelectWeapons.Clear();
+		PlayerPrefs.SetString("selectedWeaponSlot0", "Hunter");
+		JEGUISelectWeapon hunter = null;
+		JEGUISelectWeaponSlot slot = null;
+		Host.AddLevel("Weapons", () =>
+		{
+			hunter = Icon<JEGUISelectWeapon>(new GameObject(), w => w.weaponType = Weapon.Hunter);
+			slot = Slot<JEGUISelectWeaponSlot>(s => s.weaponSlot = 0);
+		});
+		for (int load = 0; load < 2; load++)
+		{
+			Application.LoadLevel("Weapons");
+			Host.Steps(2);
+			Assert.Same(slot.transform, hunter.transform.parent);
+		}
+	}
+
+	[Fact]
 	public void AssignUnassignsTheSlotsOthers()
 	{
 		JEWeaponAssign.weaponAssigners.Clear();
@@ -153,6 +173,20 @@ public class LoadoutTests : EngineTest
 		Click(hunter.unassignButton);
 		Assert.Equal("", PlayerPrefs.GetString("selectedWeaponSlot0"));
 		Assert.True(On(hunter.onUnAssignment));
+	}
+
+	[Fact]
+	public void AssignersOfAReloadedSceneReplaceTheOldOnes()
+	{
+		JEWeaponAssign.weaponAssigners.Clear();
+		JEWeaponAssign hunter = null, old = null;
+		Host.AddLevel("Weapons", () => { hunter = Assigner(Weapon.Hunter); old = Assigner(Weapon.OldGun); });
+		for (int load = 0; load < 2; load++)
+		{
+			Application.LoadLevel("Weapons");
+			Host.Step();
+		}
+		Assert.Equal(new[] { hunter, old }, JEWeaponAssign.weaponAssigners["0"]);
 	}
 
 	[Fact]
