@@ -11,11 +11,11 @@ public class HumanActions : ActionBase
     private void Start()
     {
         // Interest-type flags are combined bitwise, so both are added on top of any already set.
-        base.interactsWithPOITypes |= 2;
-        base.interactsWithPOITypes |= 4;
-        this.humanAttack = base.gameObject.GetComponent<HumanAttack>();
-        this.humanBase = base.gameObject.GetComponent<HumanBase>();
-        this.lastPosition = TileSelector.SnapPositionToGridCenter(base.gameObject.transform.position);
+        interactsWithPOITypes |= (int)Globals.POIType.Door;
+        interactsWithPOITypes |= (int)Globals.POIType.ConstructionSite;
+        this.humanAttack = gameObject.GetComponent<HumanAttack>();
+        this.humanBase = gameObject.GetComponent<HumanBase>();
+        this.lastPosition = TileSelector.SnapPositionToGridCenter(gameObject.transform.position);
         // Fills the eight neighbour spots once; later moves only shift their positions.
         this.UpdateAttackLocation(true);
         this.AddAttackLocationsOnGrid();
@@ -25,7 +25,7 @@ public class HumanActions : ActionBase
     {
         // Spots are taken off the grid before their positions change and put back after.
         this.RemoveAttackLocationsOnGrid();
-        int num = 0;
+        int spotIndex = 0;
         for (int i = -1; i <= 1; i++)
         {
             for (int j = -1; j <= 1; j++)
@@ -34,32 +34,31 @@ public class HumanActions : ActionBase
                 // order.
                 if (j != 0 || i != 0)
                 {
-                    Vector3 vector = TileSelector.SnapPositionToGridCenter(base.gameObject.transform.position);
-                    vector.x += (float)j * Globals.GridSpacing;
-                    vector.z += (float)i * Globals.GridSpacing;
+                    Vector3 spotPosition = TileSelector.SnapPositionToGridCenter(gameObject.transform.position);
+                    spotPosition.x += j * Globals.GridSpacing;
+                    spotPosition.z += i * Globals.GridSpacing;
                     if (!create)
                     {
                         // Relies on the list already holding eight spots in the same order as the
                         // create pass.
-                        base.attackLocations[num].Position = vector;
-                        num++;
+                        attackLocations[spotIndex].Position = spotPosition;
+                        spotIndex++;
                     }
                     else
                     {
-                        ActionBase.AttackLocation item = new ActionBase.AttackLocation(this, vector, ActionBase.AttackLocation.RequireAttackType.Normal);
-                        base.attackLocations.Add(item);
+                        attackLocations.Add(new ActionBase.AttackLocation(this, spotPosition, ActionBase.AttackLocation.RequireAttackType.Normal));
                     }
                 }
             }
         }
         this.AddAttackLocationsOnGrid();
-        this.lastPosition = TileSelector.SnapPositionToGridCenter(base.gameObject.transform.position);
+        this.lastPosition = TileSelector.SnapPositionToGridCenter(gameObject.transform.position);
     }
 
     private void Update()
     {
         // Spots are recomputed only when the snapped position reaches a new grid square.
-        if (GridManager.AreLocationsOnSameGridSquare(this.lastPosition, TileSelector.SnapPositionToGridCenter(base.gameObject.transform.position)))
+        if (GridManager.AreLocationsOnSameGridSquare(this.lastPosition, TileSelector.SnapPositionToGridCenter(gameObject.transform.position)))
         {
             return;
         }
@@ -107,19 +106,19 @@ public class HumanActions : ActionBase
     public override bool FindClosestAttackSpace(Vector3 attackPosition, out ActionBase.AttackLocation location)
     {
         location = null;
-        float num = float.MaxValue;
-        for (int i = 0; i < base.attackLocations.Count; i++)
+        float closestDistanceSqr = float.MaxValue;
+        for (int i = 0; i < attackLocations.Count; i++)
         {
-            float num2 = Vector3.SqrMagnitude(attackPosition - base.attackLocations[i].Position);
-            if (!GridManager.IsLocationBlocked(base.attackLocations[i].Position) && !GridManager.IsLocationOccupied(base.attackLocations[i].Position))
+            float distanceSqr = Vector3.SqrMagnitude(attackPosition - attackLocations[i].Position);
+            if (!GridManager.IsLocationBlocked(attackLocations[i].Position) && !GridManager.IsLocationOccupied(attackLocations[i].Position))
             {
                 // A held spot can be taken when this attacker is closer than the one holding it.
-                if (base.attackLocations[i].Attacker == null || base.attackLocations[i].AttackerDistanceSqr > num2)
+                if (attackLocations[i].Attacker == null || attackLocations[i].AttackerDistanceSqr > distanceSqr)
                 {
-                    if (num > num2)
+                    if (closestDistanceSqr > distanceSqr)
                     {
-                        num = num2;
-                        location = base.attackLocations[i];
+                        closestDistanceSqr = distanceSqr;
+                        location = attackLocations[i];
                     }
                 }
             }
