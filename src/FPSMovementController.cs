@@ -147,7 +147,7 @@ public class FPSMovementController : MonoBehaviour
         {
             // Past the last key the time wraps to 0, making the curve loop; speed scales bob rate
             // through movementFactor, and once stopped the bob runs at full rate to the wrap.
-            if (Extensions.LastKeyFrameTime(this.headMovementWalkY) < this.headMovementTime)
+            if (this.headMovementWalkY.LastKeyFrameTime() < this.headMovementTime)
             {
                 this.headMovementTime = 0;
             }

@@ -378,7 +378,7 @@ public class JECloudSaveLoad : MonoBehaviour
 	/// </summary>
 	public void LoadConfirmClicked(ButtonClicked sender, bool Clicked)
 	{	
-		OnTriggerExtensions.Trigger(accessingCloud);
+		accessingCloud.Trigger();
 		saveClass.ContinueLoadingData();
 	}	
 	
@@ -395,7 +395,7 @@ public class JECloudSaveLoad : MonoBehaviour
 		if (Clicked) {
 			userClicked = true;
 		}
-		OnTriggerExtensions.Trigger(accessingCloud);
+		accessingCloud.Trigger();
 		saveClass.localTest = debugSaveLoadLocally;
 		saveClass.LoadState(achievementManagerName, Clicked);
 	}	
@@ -410,7 +410,7 @@ public class JECloudSaveLoad : MonoBehaviour
 		if (Clicked) {
 			userClicked = true;
 		}
-		OnTriggerExtensions.Trigger(accessingCloud);
+		accessingCloud.Trigger();
 		saveClass.localTest = debugSaveLoadLocally;
 		saveClass.SaveState(achievementManagerName, Clicked);
 	}	
@@ -444,25 +444,25 @@ public class JECloudSaveLoad : MonoBehaviour
 		{			
 			if (saveClass.saveStepping)
 			{
-				OnTriggerExtensions.Trigger(accessingCloud);	
+				accessingCloud.Trigger();	
 				return;
 			}
 			
 			if (JEGamePlayServices.hasSignedIn && !IsAuthenticated)
 			{
-				OnTriggerExtensions.Trigger(accessingCloud);
+				accessingCloud.Trigger();
 			} else if (saveClass.cloudState!=CloudState.Loading && saveClass.cloudState!=CloudState.Saving)
 			{
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 			}
 		} else if (!JEGamePlayServices.hasSignedIn || !IsAuthenticated)
 		{
 			if (JEGamePlayServices.hasSignedIn && !IsAuthenticated)
 			{
-				OnTriggerExtensions.Trigger(accessingCloud);
+				accessingCloud.Trigger();
 			} else if (!JEGamePlayServices.hasSignedIn && !IsAuthenticated)
 			{
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 			}
 			return;
 		}
@@ -475,19 +475,19 @@ public class JECloudSaveLoad : MonoBehaviour
 			// save always.
 			if (saveClass.LastAccessTime + timeout < Time.realtimeSinceStartup)
 			{
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 				if (saveClass.cloudState == CloudState.Loading)
 				{
 					saveClass.cloudState = CloudState.Ready;
 					if (userClicked)
 					{
-						OnTriggerExtensions.Trigger(failedToLoad);	
+						failedToLoad.Trigger();	
 					}
 				}
 				if (saveClass.cloudState == CloudState.Saving)
 				{
 					saveClass.cloudState = CloudState.Ready;
-					OnTriggerExtensions.Trigger(failedToSave);	
+					failedToSave.Trigger();	
 				}
 			}
 		} 
@@ -508,7 +508,7 @@ public class JECloudSaveLoad : MonoBehaviour
 						if (saveClass.dataOutOfSync)
 						{
 							autoLoadSave = false;
-							OnTriggerExtensions.Trigger(finishedCloudAccess);
+							finishedCloudAccess.Trigger();
 							// data out of sync, then we stop making this calls and reset all the data and continue from step 0
 							saveClass.loadComplete = false;
 							saveClass.saveComplete = false;
@@ -516,12 +516,12 @@ public class JECloudSaveLoad : MonoBehaviour
 						} else
 						{
 							autoLoadSave = false;
-							OnTriggerExtensions.Trigger(finishedCloudAccess);
+							finishedCloudAccess.Trigger();
 							// loading failed - no problem. If auto, then we stop our calls. otherwise we keep on going until success
 						}
 					} else 
 					{
-						OnTriggerExtensions.Trigger(accessingCloud);
+						accessingCloud.Trigger();
 					}
 					if (saveClass.cloudState == CloudState.LoadingComplete)
 					{
@@ -533,9 +533,9 @@ public class JECloudSaveLoad : MonoBehaviour
 						if (saveClass.cloudState == CloudState.SavingComplete || saveClass.cloudState == CloudState.SavingFailed || saveClass.cloudState == CloudState.Ready)
 						{
 							autoLoadSave = false;
-							OnTriggerExtensions.Trigger(finishedCloudAccess);	
+							finishedCloudAccess.Trigger();	
 							if (saveClass.saveComplete && saveClass.saveSuccess)
-								OnTriggerExtensions.Trigger(dataUpToDate);
+								dataUpToDate.Trigger();
 							// lets reset the status variables for the next time
 							saveClass.loadComplete = false;
 							saveClass.saveComplete = false;
@@ -543,7 +543,7 @@ public class JECloudSaveLoad : MonoBehaviour
 							lastSavedMoney = GlobalStatistics.AllaMynt;
 						} else
 						{
-							OnTriggerExtensions.Trigger(accessingCloud);	
+							accessingCloud.Trigger();	
 						}
 						break;
 					}
@@ -552,17 +552,17 @@ public class JECloudSaveLoad : MonoBehaviour
 			if (saveClass.cloudState == CloudState.LoadingFailed)
 			{
 				saveClass.cloudState = CloudState.Ready;
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 				if (userClicked)
 				{
-					OnTriggerExtensions.Trigger(failedToLoad);	
+					failedToLoad.Trigger();	
 				}
 			}
 			if (saveClass.cloudState == CloudState.SavingFailed)
 			{
 				saveClass.cloudState = CloudState.Ready;
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
-				OnTriggerExtensions.Trigger(failedToSave);	
+				finishedCloudAccess.Trigger();
+				failedToSave.Trigger();	
 			}
 			// Out-of-sync data is handled before loadComplete, so the prompt is shown and no load
 			// result is reported.
@@ -570,41 +570,41 @@ public class JECloudSaveLoad : MonoBehaviour
 			{
 				saveClass.loadComplete = false;
 				saveClass.saveComplete = false;
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 				saveClass.dataOutOfSync = false;
 				if (buttonLoadTimer!=null)
 					buttonLoadTimer.Reset();
-				OnTriggerExtensions.Trigger(doYouWantToLoad);	
+				doYouWantToLoad.Trigger();	
 				return;
 			} else if (saveClass.loadComplete)
 			{
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 				saveClass.loadComplete = false;
 				if (saveClass.loadSuccess)
 				{
-					OnTriggerExtensions.Trigger(successLoading);	
-					OnTriggerExtensions.Trigger(dataUpToDate);	
+					successLoading.Trigger();	
+					dataUpToDate.Trigger();	
 				} else
 					if (userClicked)
 					{
-						OnTriggerExtensions.Trigger(failedToLoad);	
+						failedToLoad.Trigger();	
 					}
 			}
 			if (saveClass.saveComplete)
 			{
-				OnTriggerExtensions.Trigger(finishedCloudAccess);
+				finishedCloudAccess.Trigger();
 				saveClass.saveComplete = false;
 				if (saveClass.saveSuccess)
 				{
 					if (userClicked)
 					{
-						OnTriggerExtensions.Trigger(successSaving);	
+						successSaving.Trigger();	
 					}
-					OnTriggerExtensions.Trigger(dataUpToDate);
+					dataUpToDate.Trigger();
 				} else
 					if (userClicked)
 					{
-						OnTriggerExtensions.Trigger(failedToSave);	
+						failedToSave.Trigger();	
 					}
 				lastSavedMoney = GlobalStatistics.AllaMynt;
 			}
@@ -615,7 +615,7 @@ public class JECloudSaveLoad : MonoBehaviour
 			{
 				lastSavedMoney = -1;
 				autoLoadSave = true;
-				OnTriggerExtensions.Trigger(accessingCloud);	
+				accessingCloud.Trigger();	
 				autoLoadSaveState = CloudState.Saving;
 				userClicked = false;
 				SaveClicked(null, false);

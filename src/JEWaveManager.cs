@@ -50,7 +50,7 @@ public class JEWaveManager : MonoBehaviour {
 		}
 		
 		if (cWave < wave.Length) {
-			OnTriggerExtensions.Trigger(wave[cWave].activated);
+			wave[cWave].activated.Trigger();
 			
 			SetWaveText();
 		}
@@ -108,21 +108,21 @@ public class JEWaveManager : MonoBehaviour {
 			if (AllComplete(goalScenarios)) {
 			
 				
-				OnTriggerExtensions.Trigger(onGoalsAchieved);
+				onGoalsAchieved.Trigger();
 				enabled = false;
 				
 			}
 			// Failure works as an OR: one met fail condition, level-wide or wave-wide, fails the
 			// level, unless its goals were achieved in this same check.
 			else if (AllComplete(failScenarios,false,true) || AllComplete(wave[cWave].failScenarios,false,true)) {
-				OnTriggerExtensions.Trigger(onFailed);
+				onFailed.Trigger();
 				enabled = false;
 			}
 			
 			// Still checked in the same tick even if the checks above disabled the manager. A wave
 			// with no goals never advances.
 			if (AllComplete(wave[cWave].goalScenarios)) {
-				OnTriggerExtensions.Trigger(wave[cWave].completed);
+				wave[cWave].completed.Trigger();
 				wave[cWave].enabled = false;
 				
 				cWave++;
@@ -134,7 +134,7 @@ public class JEWaveManager : MonoBehaviour {
 		// Reached in the frame the last wave completes. Later frames return at the top, so this
 		// path fires once.
 		if (cWave >= wave.Length) {
-			OnTriggerExtensions.Trigger(onWavesComplete);
+			onWavesComplete.Trigger();
 		}
 	}
 	

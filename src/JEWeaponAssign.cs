@@ -50,17 +50,17 @@ public class JEWeaponAssign : MonoBehaviour {
 
 	public void UnAssignNotificationStatus(ButtonClicked sender, bool Clicked) {
 		JEGUISelectWeaponSlot.AssignWeaponOnSlot(GlobalStatistics.JEWeapon.Weapons.None,slotNbr);
-		OnTriggerExtensions.Trigger(onUnAssignment);
+		onUnAssignment.Trigger();
 	}
 
 	public void AssignNotificationStatus(ButtonClicked sender, bool Clicked) {
 		Initialize();
 		JEGUISelectWeaponSlot.AssignWeaponOnSlot(weapon,slotNbr);
-		OnTriggerExtensions.Trigger(onAssignment);
+		onAssignment.Trigger();
 		// Assigning one weapon plays the unassign effect on every other button of the same slot.
 		foreach (JEWeaponAssign assignr in localAssignRef) {
 			if (assignr != this)
-				OnTriggerExtensions.Trigger(assignr.onUnAssignment);
+				assignr.onUnAssignment.Trigger();
 		}
 	}
 
@@ -68,10 +68,10 @@ public class JEWeaponAssign : MonoBehaviour {
 		// Fires once each time the saved weapon for the slot becomes this weapon, including
 		// changes made elsewhere; reset when it changes away.
 		if (!triggered && JEGUISelectWeaponSlot.GetWeaponSlot(slotNbr) == weapon) {
-			OnTriggerExtensions.Trigger(onAssignment);
+			onAssignment.Trigger();
 			foreach (JEWeaponAssign assignr in localAssignRef) {
 				if (assignr != this)
-					OnTriggerExtensions.Trigger(assignr.onUnAssignment);
+					assignr.onUnAssignment.Trigger();
 			}
 			triggered = true;
 		}
