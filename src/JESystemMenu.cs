@@ -20,7 +20,7 @@ public class JESystemMenu : MonoBehaviour
 	{
 		// Slider runs opposite to the LOD enum: with 4 steps, LOD value 0 maps to 3/3 = 1.0 and
 		// value 3 maps to 0.
-		graphicsSetting.value = ((float)3 - (int)JELevelOfDetailManager.GetSetLODLevel(defaultLOD)) / ((float)graphicsSetting.numberOfSteps - 1); 		
+		graphicsSetting.value = (3f - (int)JELevelOfDetailManager.GetSetLODLevel(defaultLOD)) / ((float)graphicsSetting.numberOfSteps - 1); 		
 		EventDelegate.Add(graphicsSetting.onChange, OnValueChangeGraphics);
 		
 		musicSlider.value = NGUITools.musicVolume;
@@ -39,7 +39,7 @@ public class JESystemMenu : MonoBehaviour
 			// One slider step per resolution level, so step index equals the enum value.
 			screenSize.numberOfSteps = resolutionTypes.Length;
 			
-			screenSize.value = (float)(int)JESystemSettings.currentScreenRes / ((float)screenSize.numberOfSteps - 1);
+			screenSize.value = (int)JESystemSettings.currentScreenRes / ((float)screenSize.numberOfSteps - 1);
 			
 			EventDelegate.Add(screenSize.onChange, OnValueChangeScreenResolution);
 		}
@@ -120,7 +120,7 @@ public class JESystemMenu : MonoBehaviour
 		
 		// Clamp01 keeps the index within 0..numberOfSteps-1; for example, with 4 steps, 0.7 rounds
 		// to 2 (normal).
-		JESystemSettings.currentScreenRes = (JESystemSettings.JEResolutionLevel)(Mathf.RoundToInt(Mathf.Clamp01(newValue) * (float)(screenSize.numberOfSteps - 1)));
+		JESystemSettings.currentScreenRes = (JESystemSettings.JEResolutionLevel)(Mathf.RoundToInt(Mathf.Clamp01(newValue) * (screenSize.numberOfSteps - 1)));
 	}
 	
 	void OnValueChangeGraphics()

@@ -122,7 +122,7 @@ public class JESystemSettings : MonoBehaviour
 		
 			startupRes = Screen.currentResolution;
 			
-			aspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+			aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
 			
 		}	
 		
@@ -181,7 +181,7 @@ public class JESystemSettings : MonoBehaviour
 		
 		if(force || (lastHeight != resolutionY) || (lastWidth != resolutionX))
 		{
-			aspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+			aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
 			// Width is derived from height and the display aspect; resolutionX is used only for
 			// change detection.
 			int newWidth = Mathf.RoundToInt(resolutionY * aspect);

@@ -21,7 +21,7 @@ public class ObjectPlacer : MonoBehaviour
 	public void PlaceObject(int index)
 	{
 		Cancel();
-		placing = (GameObject)Instantiate(objects[index]);
+		placing = Instantiate(objects[index]);
 		PlacementBase placement = placing.GetComponent<PlacementBase>();
 		if (placement != null)
 			placement.placeOnStartUp = false;

@@ -64,7 +64,7 @@ public class SniperHUDTargetObject : MonoBehaviour
 
     GameObject GenerateSprite(GameObject sprite, GameObject targetAnchor)
     {
-        GameObject hudtarget = (GameObject)GameObject.Instantiate(sprite);
+        GameObject hudtarget = GameObject.Instantiate(sprite);
         hudtarget.transform.parent = targetAnchor.transform;
         hudtarget.transform.localScale = sprite.transform.localScale;
         hudtarget.transform.position = sprite.transform.position;

@@ -62,8 +62,8 @@ public class SniperTalent : MonoBehaviour {
 					throw new UnityEngine.UnityException("Backpack talent has been set to a lower value than 1.0f at "+gameObject.name);
 				// Guarantees at least one extra slot per talent level: with mayCarry 4 and level
 				// 2, a factor below 1.5 is raised to 6/4 = 1.5.
-				if (item.itemsMayCarryModifier * (float)item.mayCarry < item.mayCarry + nbr) {
-					float extra = ((float)item.mayCarry + nbr)/(float)item.mayCarry;
+				if (item.itemsMayCarryModifier * item.mayCarry < item.mayCarry + nbr) {
+					float extra = ((float)item.mayCarry + nbr)/item.mayCarry;
 					item.itemsMayCarryModifier = extra;
 					Debug.Log("Setting "+item.itemType.ToString() + " to nbr items " + item.itemsMayCarryModifier);
 				}
