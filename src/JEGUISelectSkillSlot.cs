@@ -14,11 +14,10 @@ public class JEGUISelectSkillSlot : MonoBehaviour
 	
 	void Start()
 	{
-		// This local hides the field of the same name, so the field is reached through this.
-		GlobalStatistics.JESkill.Skills skillSlot = GetSkillSlot(this.skillSlot);
-		if(skillSlot != GlobalStatistics.JESkill.Skills.None)
+		GlobalStatistics.JESkill.Skills savedSkill = GetSkillSlot(this.skillSlot);
+		if(savedSkill != GlobalStatistics.JESkill.Skills.None)
 		{
-			itemToMove = skillSlot;
+			itemToMove = savedSkill;
 			findContainerAndPlace = true;
 			PlaceVisuals();
 		}
@@ -30,7 +29,7 @@ public class JEGUISelectSkillSlot : MonoBehaviour
 	public static GlobalStatistics.JESkill.Skills GetSkillSlot(int skillSlot)
 	{
 		string skill = Assets.Scripts.System.Security.JEDataAccess.GetString("selectSkillSlot" + skillSlot);
-		if(!String.IsNullOrEmpty(@skill))
+		if(!String.IsNullOrEmpty(skill))
 		{
 			try
 			{

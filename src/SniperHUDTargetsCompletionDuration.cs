@@ -61,18 +61,18 @@ public class SniperHUDTargetsCompletionDuration : MonoBehaviour
 		{
 			return false;
 		}
-		float num = 0f;
-		bool result = true;
+		float durationSum = 0f;
+		bool allHappened = true;
 		foreach (TimerInstance timerStep in timerSteps)
 		{
-			num += timerStep.duration;
+			durationSum += timerStep.duration;
 			// A step fires only after the running sum of durations up to it is passed; with
 			// durations 1 and 2, the second fires once cTime exceeds 3.
-			if (!timerStep.happened && num < cTime)
+			if (!timerStep.happened && durationSum < cTime)
 			{
 				if (timerStep.activate != null)
 				{
-					timerStep.activate.SetActive(value: true);
+					timerStep.activate.SetActive(true);
 				}
 				if (timerStep.clip != null)
 				{
@@ -82,12 +82,12 @@ public class SniperHUDTargetsCompletionDuration : MonoBehaviour
 			}
 			if (!timerStep.happened)
 			{
-				result = false;
+				allHappened = false;
 			}
 		}
 		// Time advances after the checks, so a step fires at the earliest one frame after its
 		// threshold is crossed.
 		cTime += Time.deltaTime;
-		return result;
+		return allHappened;
 	}
 }

@@ -37,7 +37,7 @@ public class SniperLookAtObject : MonoBehaviour
 		this.initalSet = false;
 		if(this.lookAtNodes == null)
         {
-			base.enabled = false;
+			this.enabled = false;
 		}
 	}
 
@@ -90,10 +90,10 @@ public class SniperLookAtObject : MonoBehaviour
         {
             evalTime = lookAtNodes[node].speedCurve.Evaluate(this.runningTime) * Time.deltaTime;
             evaluatingCurve = lookAtNodes[node].speedCurve;
-            float td1 = Globals.RotationDifferenceSignedX(SniperMouse.Singleton.transform.rotation, targetRotation);
-            float td2 = Globals.RotationDifferenceSignedY(SniperMouse.Singleton.transform.rotation, targetRotation);
-            movementPixelVector.x = (td1) * evalTime;
-            movementPixelVector.y = (td2) * evalTime;
+            float differenceX = Globals.RotationDifferenceSignedX(SniperMouse.Singleton.transform.rotation, targetRotation);
+            float differenceY = Globals.RotationDifferenceSignedY(SniperMouse.Singleton.transform.rotation, targetRotation);
+            movementPixelVector.x = (differenceX) * evalTime;
+            movementPixelVector.y = (differenceY) * evalTime;
 
 
         }
@@ -102,10 +102,10 @@ public class SniperLookAtObject : MonoBehaviour
             evalTime = lookAtNodes[node].destinationCurve.Evaluate(this.runningTime);
             evaluatingCurve = lookAtNodes[node].destinationCurve;
             Quaternion targetXRotation = Quaternion.Lerp(initialRotation, targetRotation, evalTime);
-            float td1 = Globals.RotationDifferenceSignedX(SniperMouse.Singleton.transform.rotation, targetXRotation);
-            float td2 = Globals.RotationDifferenceSignedY(SniperMouse.Singleton.transform.rotation, targetXRotation);
-            movementPixelVector.x = td1;
-            movementPixelVector.y = td2;
+            float differenceX = Globals.RotationDifferenceSignedX(SniperMouse.Singleton.transform.rotation, targetXRotation);
+            float differenceY = Globals.RotationDifferenceSignedY(SniperMouse.Singleton.transform.rotation, targetXRotation);
+            movementPixelVector.x = differenceX;
+            movementPixelVector.y = differenceY;
         }
 
         // A node ends when its active curve's last key is reached. The next node captures a fresh
