@@ -28,7 +28,7 @@ public class EconomyGUI : MonoBehaviour {
 		GUI.depth = 1500;
 		// The tally is anchored to the top-right corner and grows leftward, so all x offsets are
 		// negative.
-		Vector2 screenCenter = new Vector2(Screen.width, 0);
+		Vector2 topRight = new Vector2(Screen.width, 0);
 		float runningSize = 0;
 		float backHeight = 0;
 		for(int i = 0; i < resourceTextures.Count; i++)
@@ -37,12 +37,12 @@ public class EconomyGUI : MonoBehaviour {
 			// behind the entries.
 			runningSize += -textSpaceBetween[i];
 			runningSize += -resourceTextureSize[i].x - iconTextDistance;
-			backHeight = Mathf.Max(backHeight, screenCenter.y + textTopOffset + backgroundBorders.y + textHeight);
-			backHeight = Mathf.Max(backHeight, screenCenter.y + backgroundBorders.y + resourceTextureSize[i].y);
+			backHeight = Mathf.Max(backHeight, topRight.y + textTopOffset + backgroundBorders.y + textHeight);
+			backHeight = Mathf.Max(backHeight, topRight.y + backgroundBorders.y + resourceTextureSize[i].y);
 		}
 		// The list counts must match: textSpaceBetween, resourceTextureSize and
 		// EconomyManager.Manager.resourceAmount each need at least resourceTextures.Count entries.
-		GUI.DrawTexture(new Rect(screenCenter.x + runningSize - 2 * backgroundBorders.x, screenCenter.y, -runningSize + backgroundBorders.x, backHeight + backgroundBorders.y), resourcesBackground);
+		GUI.DrawTexture(new Rect(topRight.x + runningSize - 2 * backgroundBorders.x, topRight.y, -runningSize + backgroundBorders.x, backHeight + backgroundBorders.y), resourcesBackground);
 		
 		runningSize = 0f;
 		for(int i = 0; i < resourceTextures.Count; i++)
@@ -51,19 +51,19 @@ public class EconomyGUI : MonoBehaviour {
 			// Each entry is text on the right, then its icon to the left of it; e.g. with text
 			// space 40, icon width 16 and gap 5, the text starts 40 px and the icon 61 px from the
 			// right edge.
-			GUI.Label(new Rect(screenCenter.x + runningSize, 
-							screenCenter.y + textTopOffset + backgroundBorders.y,
+			GUI.Label(new Rect(topRight.x + runningSize, 
+							topRight.y + textTopOffset + backgroundBorders.y,
 							textSpaceBetween[i],
 							textHeight),
 							EconomyManager.Manager.resourceAmount[i].ToString(),
 							GUIStyle.none);
-			backHeight = Mathf.Max(backHeight, screenCenter.y + textTopOffset + backgroundBorders.y + textHeight);
+			backHeight = Mathf.Max(backHeight, topRight.y + textTopOffset + backgroundBorders.y + textHeight);
 			runningSize += -resourceTextureSize[i].x - iconTextDistance;
-			GUI.DrawTexture(new Rect(screenCenter.x + runningSize, 
-						screenCenter.y + backgroundBorders.y,
+			GUI.DrawTexture(new Rect(topRight.x + runningSize, 
+						topRight.y + backgroundBorders.y,
 						resourceTextureSize[i].x,
 						resourceTextureSize[i].y), resourceTextures[i]);
-			backHeight = Mathf.Max(backHeight, screenCenter.y + backgroundBorders.y + resourceTextureSize[i].y);
+			backHeight = Mathf.Max(backHeight, topRight.y + backgroundBorders.y + resourceTextureSize[i].y);
 		}
 		GUI.color = Color.white;
 		

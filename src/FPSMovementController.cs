@@ -496,11 +496,11 @@ public class FPSMovementController : MonoBehaviour
             float dotFactor = delta.magnitude * 8f;
             touchController.deltaDistance += delta.magnitude;
             touchController.deltaDistance = Mathf.Min(Globals.GridSpacing * 2f, touchController.deltaDistance);
-            float val = Mathf.Min(dotFactor, 1.0f);
+            float stickSpeed = Mathf.Min(dotFactor, 1.0f);
 
-            if (val > 0)
+            if (stickSpeed > 0)
             {
-                this.currentSpeed = val;
+                this.currentSpeed = stickSpeed;
             }
 
 

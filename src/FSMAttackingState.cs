@@ -28,13 +28,13 @@ public class FSMAttackingState : FSMState {
 		Vector3 npcVelocity = npc.GetComponent<Rigidbody>().velocity;
 
         //Get direction vector
-        Vector3 newVelocity = player.transform.position - npc.transform.position;
+        Vector3 direction = player.transform.position - npc.transform.position;
         //Rotate npc
-        npc.transform.rotation = Quaternion.Slerp(npc.transform.rotation, Quaternion.LookRotation(newVelocity), 5f * Time.deltaTime);
+        npc.transform.rotation = Quaternion.Slerp(npc.transform.rotation, Quaternion.LookRotation(direction), 5f * Time.deltaTime);
         // Keeps only yaw, so the npc stays upright when the player is above or below it.
         npc.transform.eulerAngles = new Vector3(0.0f, npc.transform.eulerAngles.y, 0.0f);
         //Get velocity vector
-        npcVelocity = newVelocity.normalized * 10f;
+        npcVelocity = direction.normalized * 10f;
         // Replaces the whole velocity, including the vertical part, every frame.
         npc.GetComponent<Rigidbody>().velocity = npcVelocity;
     }	

@@ -139,7 +139,7 @@ public class JEAchievementManager : MonoBehaviour {
 		string[] achievements = Enum.GetNames(typeof(Achievements));
 		int recArrayLength = JEDataSerialization.DeserializeInt(data, ref startPos);
 		int achievement = 0;
-		foreach (string i in achievements)
+		foreach (string achievementName in achievements)
 		{
 			if (recArrayLength > achievement)
 				JEDataAccess.SetBool(nameOfAchievementManager+achievement.ToString(), JEDataSerialization.DeserializeBool(data, ref startPos));

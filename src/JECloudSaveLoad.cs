@@ -111,10 +111,10 @@ public class JECloudSaveLoad : MonoBehaviour
 			{
 				int pos = 0;
 				int dummy =  JEDataSerialization.DeserializeInt(loadedData, ref pos); // skip the identifier marker
-				int myVersion = JEDataSerialization.DeserializeInt(loadedData, ref pos);
-				if (myVersion>saveVersion)
+				int loadedVersion = JEDataSerialization.DeserializeInt(loadedData, ref pos);
+				if (loadedVersion>saveVersion)
 				{
-					saveVersion = myVersion;
+					saveVersion = loadedVersion;
 				}
 			}
 			saveVersion++;
@@ -283,7 +283,7 @@ public class JECloudSaveLoad : MonoBehaviour
 		        if (success)
 	    	    {
 					int startPos = 0;
-					int mySaveVersion = 0;
+					int loadedSaveVersion = 0;
 					// before we deserialize we need to save the current data to PlayerPrefs. 
 					// this gets loaded by the deserialization step and is properly initialized
 					loadedData = data;
@@ -306,12 +306,12 @@ public class JECloudSaveLoad : MonoBehaviour
 						return;
 					}
 					
-					mySaveVersion = JEDataSerialization.DeserializeInt(data, ref startPos);
+					loadedSaveVersion = JEDataSerialization.DeserializeInt(data, ref startPos);
 					int localSaveVersion = JEDataAccess.GetInt("saveVersion", 0);	
 					
 					// An automatic load whose version is not above the local one counts as success
 					// with nothing applied.
-					if (!loadedClicked && !localTest && mySaveVersion<= localSaveVersion)
+					if (!loadedClicked && !localTest && loadedSaveVersion<= localSaveVersion)
 					{
 						this.loadSuccess = true;
 						return;

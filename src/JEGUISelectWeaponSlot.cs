@@ -26,9 +26,9 @@ public class JEGUISelectWeaponSlot : MonoBehaviour {
 	}
 
 	void Start() {
-		GlobalStatistics.JEWeapon.Weapons getWeapon = GetWeaponSlot(weaponSlot);
-		if (getWeapon != GlobalStatistics.JEWeapon.Weapons.None) {
-			itemToMove = getWeapon;
+		GlobalStatistics.JEWeapon.Weapons savedWeapon = GetWeaponSlot(weaponSlot);
+		if (savedWeapon != GlobalStatistics.JEWeapon.Weapons.None) {
+			itemToMove = savedWeapon;
 			findContainerAndPlace = true;
 		}
 	}

@@ -32,9 +32,9 @@ public class JEHideManager : MonoBehaviour
 
         if (objectsToHide != null)
         {
-            foreach (var objs in objectsToHide)
+            foreach (var objectToHide in objectsToHide)
             {
-                objs.SetActive(active);
+                objectToHide.SetActive(active);
             }
         }
     }

@@ -15,35 +15,35 @@ public class JEInfoDisplayManager : MonoBehaviour {
 		HighScore //Dont allow information messages..
 	}
 	
-	public static void Register(JEInfoDisplayMessage register)
+	public static void Register(JEInfoDisplayMessage message)
 	{
 		List<JEInfoDisplayMessage> container;
-		if(!dictmessagesInQueue.TryGetValue(register.system.ToString(), out container))
+		if(!dictmessagesInQueue.TryGetValue(message.system.ToString(), out container))
 		{
 			//we could not find the container. Create a new one
 			container = new List<JEInfoDisplayMessage>();
-			dictmessagesInQueue.Add(register.system.ToString(), container);
+			dictmessagesInQueue.Add(message.system.ToString(), container);
 		}
-		if(!container.Contains(register))
+		if(!container.Contains(message))
 		{
 			//if we dont already contain it..
-			container.Add(register);
+			container.Add(message);
 		}
 		
 		// Only the message that becomes the head of an empty queue displays here; later ones wait
 		// for DeRegister.
 		if(container.Count == 1)
 		{
-			register.Display();			
+			message.Display();			
 		}
 
 	}
 	
-	public static void DeRegister(JEInfoDisplayMessage register)
+	public static void DeRegister(JEInfoDisplayMessage message)
 	{
 		List<JEInfoDisplayMessage> container;
 		//Container has been deleted..
-		if(!dictmessagesInQueue.TryGetValue(register.system.ToString(), out container))
+		if(!dictmessagesInQueue.TryGetValue(message.system.ToString(), out container))
 		{
 			return;
 		}
@@ -51,18 +51,18 @@ public class JEInfoDisplayManager : MonoBehaviour {
 		if(container.Count > 1)
 		{
 			//Remove it, but only if we are not showing it..
-			if(container[0] == register)
+			if(container[0] == message)
 			{
-				container.Remove(register);
+				container.Remove(message);
 				container[0].Display();
 			}
 			else
-				container.Remove(register);
+				container.Remove(message);
 		}
 		else
 		{
 			//below or eq. to 1, just remove it..
-			container.Remove(register);
+			container.Remove(message);
 		}
 
 	}

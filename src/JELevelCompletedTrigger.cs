@@ -13,8 +13,8 @@ public class JELevelCompletedTrigger : MonoBehaviour {
     public OnTriggerInteraction[] completedTriggers;
 
     public static void ReRunAllChecks() {
-        foreach (JELevelCompletedTrigger fos in levelCompleteChecks) {
-            fos.TriggerCheck();
+        foreach (JELevelCompletedTrigger check in levelCompleteChecks) {
+            check.TriggerCheck();
         }
     }
 

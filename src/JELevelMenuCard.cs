@@ -152,14 +152,14 @@ public class JELevelMenuCard : MonoBehaviour {
             if (GlobalStatistics.levelList == null) {
                 Debug.LogError("No Level List set on Global Statistics");
             }
-            JELevelData.JELevelRelationData levelData = GlobalStatistics.levelList.GetCurrentLevel(levelName);
-            if (levelData == null) {
+            JELevelData.JELevelRelationData levelInfo = GlobalStatistics.levelList.GetCurrentLevel(levelName);
+            if (levelInfo == null) {
                 Debug.LogError("No level found");
 
             }
-            if (levelData.GetHighScoreID() != string.Empty) {
-                Debug.Log("Trying to open GameServiceID " + levelData.GetHighScoreID());
-                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(levelData.GetHighScoreID());
+            if (levelInfo.GetHighScoreID() != string.Empty) {
+                Debug.Log("Trying to open GameServiceID " + levelInfo.GetHighScoreID());
+                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(levelInfo.GetHighScoreID());
                 return;
             }
         }

@@ -163,10 +163,10 @@ public class JELevelSuccess : MonoBehaviour {
             nextLevelButton.OnFullButtonClick += new ButtonClicked.NotificationStatus(onClick);
 
             if (nextLevelSlot != null && levelInfo.nextLevelRenderer != null) {
-                GameObject obj = GameObject.Instantiate(levelInfo.nextLevelRenderer);
-                obj.transform.parent = nextLevelSlot.transform;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localScale = Vector3.one;
+                GameObject nextLevelPreview = GameObject.Instantiate(levelInfo.nextLevelRenderer);
+                nextLevelPreview.transform.parent = nextLevelSlot.transform;
+                nextLevelPreview.transform.localPosition = Vector3.zero;
+                nextLevelPreview.transform.localScale = Vector3.one;
             }
             nextLevelButton.gameObject.SetActive(true);
 

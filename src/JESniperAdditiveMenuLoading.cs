@@ -131,7 +131,7 @@ public class JESniperAdditiveMenuLoading : MonoBehaviour {
 	/// <summary>
 	/// Every submenu is first reset to closed, so only the chosen one ends up shown.
 	/// </summary>
-	public void ActivateMenu(SubMenu loading) {
+	public void ActivateMenu(SubMenu menu) {
         foreach (var sm in subMenues)
         {
             sm.scenePlacement.SetActive(false);
@@ -142,11 +142,11 @@ public class JESniperAdditiveMenuLoading : MonoBehaviour {
         }
 	
 		
-		loading.scenePlacement.SetActive(true);
+		menu.scenePlacement.SetActive(true);
 		
 		gameModes.SetActive(false);
 		
-		foreach (var ah in loading.sceneActiveHidden) {
+		foreach (var ah in menu.sceneActiveHidden) {
 			ah.SetActive(false);
 		}
 	}

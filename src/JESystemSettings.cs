@@ -110,11 +110,11 @@ public class JESystemSettings : MonoBehaviour
 			// A dpi of zero means it is unknown, so the default screen size of 5 inches is kept.
 			if (Screen.dpi > 0.01f)
 			{
-				float tempX = Screen.width / Screen.dpi;
-				float tempY = Screen.height / Screen.dpi;
+				float widthInches = Screen.width / Screen.dpi;
+				float heightInches = Screen.height / Screen.dpi;
 				
 				
-				screenSizeInches = Mathf.Sqrt(tempX * tempX + tempY * tempY);
+				screenSizeInches = Mathf.Sqrt(widthInches * widthInches + heightInches * heightInches);
 	
 			}else{
 				
@@ -153,25 +153,24 @@ public class JESystemSettings : MonoBehaviour
 		{
 			// Levels scale from the startup resolution, not the current one, so repeated resizes
 			// do not compound.
-			Resolution currentResolution = startupRes;
 				
 			switch(currentScreenRes)
 			{
 			case JEResolutionLevel.small :
-					resolutionY = (int)(currentResolution.height/4.0f);
-					resolutionX = (int)(currentResolution.width/4.0f);
+					resolutionY = (int)(startupRes.height/4.0f);
+					resolutionX = (int)(startupRes.width/4.0f);
 				break;
 			case JEResolutionLevel.medium :	
-					resolutionY = (int)(currentResolution.height/2.0f);
-					resolutionX = (int)(currentResolution.width/2.0f);
+					resolutionY = (int)(startupRes.height/2.0f);
+					resolutionX = (int)(startupRes.width/2.0f);
 				break;
 			case JEResolutionLevel.normal :		
-					resolutionY = Mathf.Min(currentResolution.height, height);
-					resolutionX = Mathf.Min(currentResolution.width, width);
+					resolutionY = Mathf.Min(startupRes.height, height);
+					resolutionX = Mathf.Min(startupRes.width, width);
 				break;
 			case JEResolutionLevel.pixelPerfect :
-					resolutionY = currentResolution.height;
-					resolutionX = currentResolution.width;
+					resolutionY = startupRes.height;
+					resolutionX = startupRes.width;
 				break;
 			}	
 		}

@@ -50,10 +50,10 @@ public class JEUIGroupTweenControl : MonoBehaviour {
 		for (int i=0;i<fadeTweens.Length;i++)
 		{
 			// Only TweenAlpha entries are changed; others are skipped.
-			TweenAlpha tt=(fadeTweens[i] as TweenAlpha);
-			if (tt!=null)
+			TweenAlpha alphaTween=(fadeTweens[i] as TweenAlpha);
+			if (alphaTween!=null)
 			{
-				tt.to=to;
+				alphaTween.to=to;
 			}
 		}
 	}	

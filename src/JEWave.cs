@@ -29,12 +29,12 @@ public class JEWave : MonoBehaviour {
 	void Start () {
 		if (triggerSpawnSystems == null) return;
 		
-		var trigggHUDTarget = gameObject.GetComponentsInChildren<SniperHUDTargets>(true);
+		var hudTargets = gameObject.GetComponentsInChildren<SniperHUDTargets>(true);
 		
 		SniperHUDTargets realHitTargets = null;
 		
-		if (trigggHUDTarget != null && trigggHUDTarget.Length > 0) {
-			realHitTargets = trigggHUDTarget[0];
+		if (hudTargets != null && hudTargets.Length > 0) {
+			realHitTargets = hudTargets[0];
 		}
 		
 		var targetGenerators = gameObject.GetComponentsInChildren<SniperHUDTargetGenerator>(true);

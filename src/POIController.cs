@@ -115,7 +115,7 @@ public class POIController {
 	
 	private void FindNewPath(bool forcedRandom = false, int length = 5){
 		Vector3 pathFindPosition = new Vector3();
-		ActionBase test = null;					
+		ActionBase towards = null;					
 		float angle = Random.Range(-120.0f, +120.0f);
 
 		// Turning the owner up to 120 degrees either way first means the wander target lies along
@@ -124,6 +124,6 @@ public class POIController {
 		// Random.Range with int arguments excludes the upper bound, so with length 2 the step is
 		// always exactly one grid spacing; length 5 gives one to four.
 		pathFindPosition = owner.transform.position + (owner.transform.forward * Globals.GridSpacing * Random.Range(1, length)); 
-		owner.SetPath(owner.transform.position, pathFindPosition, test, true, false, false);
+		owner.SetPath(owner.transform.position, pathFindPosition, towards, true, false, false);
 	}
 }

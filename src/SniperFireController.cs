@@ -82,8 +82,7 @@ public class SniperFireController : MonoBehaviour {
                 var ray = UICamera.currentCamera.ScreenPointToRay(buttonClicked.currentTouchPos);
                 // A distance of zero gives the ray origin, which is the touch point on the
                 // camera's near plane.
-                float dist =0f;
-                var realPoint = ray.GetPoint(dist);
+                var realPoint = ray.GetPoint(0f);
                 if (firstTouch)
                 {
                     firstTouch = false;
@@ -169,8 +168,7 @@ public class SniperFireController : MonoBehaviour {
             isPushed = true;
 
             var ray = UICamera.currentCamera.ScreenPointToRay(buttonClicked.currentTouchPos);
-            float dist =0f;
-            var realPoint = ray.GetPoint(dist);
+            var realPoint = ray.GetPoint(0f);
             firstTouchPos = realPoint;
             untransformedPos = buttonClicked.currentTouchPos;
             lastFactor = 0f;
@@ -213,19 +211,18 @@ public class SniperFireController : MonoBehaviour {
         else if (!firstTouch && buttonClicked.isPushed)
         {
             var ray = UICamera.currentCamera.ScreenPointToRay(buttonClicked.currentTouchPos);
-            float dist =0f;
-            var realPoint = ray.GetPoint(dist);
+            var realPoint = ray.GetPoint(0f);
             // The drag distance is in screen pixels, but it is compared against collider radii.
-            var dist2 = Vector2.Distance(untransformedPos, buttonClicked.currentTouchPos)  * 1f;
+            var dragDistance = Vector2.Distance(untransformedPos, buttonClicked.currentTouchPos)  * 1f;
             var targetLim = collisionLimit.radius - collisionButton.radius;
-            dist2 = dist2 - collisionButton.radius;
+            dragDistance = dragDistance - collisionButton.radius;
 
             lastFactor = 0f;
-            if (dist2 > 0f)
+            if (dragDistance > 0f)
             {
                 // Fade progress over the ring between the two radii. For example, radii 50 and 150
                 // with a 100 px drag gives (100-50)/100 = 0.5.
-                var factor = dist2 / targetLim;
+                var factor = dragDistance / targetLim;
                 factor = Mathf.Min(factor, 1f);
                 lastFactor = factor;
                 var minTween = factor;

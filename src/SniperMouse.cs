@@ -244,22 +244,22 @@ public class SniperMouse : MonoBehaviour
             {
                 deltaTime = Mathf.Min(invMaxFrame, durationLeft);
                 durationLeft -= invMaxFrame;
-                Vector2 test = new Vector2(rotationX, rotationY);
+                Vector2 clampedRotation = new Vector2(rotationX, rotationY);
                 bool didClamp = false;
-                test.x = ClampAngle(test.x, minimumX, maximumX, out didClamp);
-                test.y = ClampAngle(test.y, minimumY, maximumY, out didClamp);
+                clampedRotation.x = ClampAngle(clampedRotation.x, minimumX, maximumX, out didClamp);
+                clampedRotation.y = ClampAngle(clampedRotation.y, minimumY, maximumY, out didClamp);
                 // On the first pass, desiredPosition is seeded with the clamped current rotation
                 // so the spring does not yank the view on start.
                 if (firstEntry)
                 {
-                    desiredPosition = test;
+                    desiredPosition = clampedRotation;
                     firstEntry = false;
                 }
-                Vector2 dest = test - desiredPosition;
+                Vector2 springOffset = clampedRotation - desiredPosition;
                 // This is a damped spring pulling the actual rotation toward desiredPosition. The
                 // velocity is integrated per substep and added to the rotation in proportion to
                 // the substep's share of 1/60 s, so travel does not depend on the frame rate.
-                Vector2 Fspring = -Stiffness * (dest) - Damping * cameraVelocity;
+                Vector2 Fspring = -Stiffness * (springOffset) - Damping * cameraVelocity;
                 Vector2 acceleration = Fspring / Mass;
                 cameraVelocity += acceleration * deltaTime;
 

@@ -4,9 +4,9 @@ public class StartAllChildrenSleeping : MonoBehaviour {
     void Awake()
     {
         // Includes inactive children so they also start asleep when activated.
-        Rigidbody[] cs = gameObject.GetComponentsInChildren<Rigidbody>(true);
+        Rigidbody[] bodies = gameObject.GetComponentsInChildren<Rigidbody>(true);
 
-        for (int i = 0; i < cs.Length; i++)
-            cs[i].Sleep();
+        for (int i = 0; i < bodies.Length; i++)
+            bodies[i].Sleep();
     }
 }

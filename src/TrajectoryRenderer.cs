@@ -59,9 +59,9 @@ public class TrajectoryRenderer : MonoBehaviour {
         // 9.81) ≈ 10.85.
         mag += yOffset;
 
-        float vel2 = Mathf.Sqrt(mag * Physics.gravity.magnitude);
+        float speed = Mathf.Sqrt(mag * Physics.gravity.magnitude);
 
-        return vel2 * direction.normalized;
+        return speed * direction.normalized;
     }
 
     // Calculates required velocity / force to reach target

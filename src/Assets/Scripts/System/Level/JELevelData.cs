@@ -212,12 +212,12 @@ namespace Assets.Scripts.System.Level {
         public void SaveAllValues(bool updateStars = false) {
             // Only a gain in stars is saved and credited. Example: loaded 2, achieved 3 adds 1
             // star. A lower count leaves the stored value unchanged.
-            int startsExtra = this.starsAchieved - this._loadedStars;
+            int extraStars = this.starsAchieved - this._loadedStars;
 
-            if (startsExtra > 0) {
+            if (extraStars > 0) {
                 JEDataAccess.SetInt("starsAchieved" + name, starsAchieved);
                 if (updateStars)
-                    GlobalStatistics.Stjarnor += startsExtra;
+                    GlobalStatistics.Stjarnor += extraStars;
             }
             JEDataAccess.SetInt("bestHighScore" + name, bestHighScore);
             JEDataAccess.SetBool("levelCompleted" + name, levelCompleted);
