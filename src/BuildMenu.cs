@@ -41,7 +41,7 @@ public class BuildMenu : MonoBehaviour {
 			int totalWidth = 0;
 
 			// Group origin is the bar's top-left, so button rects inside are relative to it.
-			GUI.BeginGroup(new Rect(10, Screen.height - height - buffer, 2200 + 10, height));
+			GUI.BeginGroup(new Rect(buffer, Screen.height - height - buffer, 2200 + 10, height));
 				// Reserves room for Rotate and Cancel; with 3 names and placing, width is
 				// 140+20+210=370.
 				int placerOffset = objPlacer.IsPlacing ? 140 : 0;
@@ -63,10 +63,10 @@ public class BuildMenu : MonoBehaviour {
 				}
 
 				if(objPlacer.IsPlacing) {
-					// Placed just after the last name button, at buffer + count*(width+10).
+					// Placed just after the last name button, at buffer + count*(width+buffer).
 					if(GUI.Button(
 						new Rect(
-							buffer + (objPlacer.names.Length)*(width + 10),
+							buffer + (objPlacer.names.Length)*(width + buffer),
 							0,
 							width,
 							height
@@ -77,7 +77,7 @@ public class BuildMenu : MonoBehaviour {
 					}
 					if(GUI.Button(
 						new Rect(
-							buffer + (objPlacer.names.Length + 1)*(width + 10),
+							buffer + (objPlacer.names.Length + 1)*(width + buffer),
 							0,
 							width,
 							height
@@ -91,7 +91,7 @@ public class BuildMenu : MonoBehaviour {
 			// Screen-space rect matching the group, since the mouse test runs outside group
 			// coordinates.
 			Rect mouseOverRect = new Rect(
-				10,
+				buffer,
 				Screen.height - height - buffer,
 				totalWidth,
 				height
