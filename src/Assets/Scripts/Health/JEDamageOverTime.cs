@@ -40,14 +40,14 @@ namespace Assets.Scripts.Health
 
 		public JEDamageOverTime Copy ()
 		{
-			JEDamageOverTime jEDamageOverTime = new JEDamageOverTime (this.action, this.affectedMaterials, this.TotalTime, this.TotalDamage, this.TickDamage);
-			jEDamageOverTime.Completed = false;
-			jEDamageOverTime.ctTime = 0f;
-			jEDamageOverTime.cDTime = 0f;
+			JEDamageOverTime copy = new JEDamageOverTime (this.action, this.affectedMaterials, this.TotalTime, this.TotalDamage, this.TickDamage);
+			copy.Completed = false;
+			copy.ctTime = 0f;
+			copy.cDTime = 0f;
 			// The copy remembers its template so a target never holds two running copies of the
 			// same effect.
-			jEDamageOverTime.creator = this;
-			return jEDamageOverTime;
+			copy.creator = this;
+			return copy;
 		}
 
 		public void Reset ()
@@ -57,24 +57,24 @@ namespace Assets.Scripts.Health
 			this.Completed = false;
 		}
 
-		public void ActivateGraphics (HealthBase health, GameObject obj)
+		public void ActivateGraphics (HealthBase health, GameObject target)
 		{
 			// Adds a copy only when this health has none created from this template; an existing
 			// copy keeps its timers.
-			if (health.damageOverTime.Find ((JEDamageOverTime r) => r.creator == this) == null) {
+			if (health.damageOverTime.Find (r => r.creator == this) == null) {
 				health.damageOverTime.Add (this.Copy ());
 			}
 			// Reactions and material state are looked up on the topmost parent, not the object
 			// that was hit.
-			obj = Globals.GetTopParent (obj);
-			List<OnTriggerInteraction> list = new List<OnTriggerInteraction> ();
-			list.AddRange (obj.GetComponentsInChildren<OnTriggerInteraction> (false));
-			for (int i = 0; i < list.Count; i++) {
-				if (list [i].actionTrigger.Contains (this.action)) {
-					list [i].OnTrigger (false);
+			target = Globals.GetTopParent (target);
+			List<OnTriggerInteraction> triggers = new List<OnTriggerInteraction> ();
+			triggers.AddRange (target.GetComponentsInChildren<OnTriggerInteraction> (false));
+			for (int i = 0; i < triggers.Count; i++) {
+				if (triggers [i].actionTrigger.Contains (this.action)) {
+					triggers [i].OnTrigger (false);
 				}
 			}
-			JEMaterial material = Globals.GetMaterial(obj);
+			JEMaterial material = Globals.GetMaterial(target);
 			if (material != null && Globals.AffectedMaterial (this.affectedMaterials, material.material)) {
 				material.SetState (this.action, true);
 			}
