@@ -21,7 +21,7 @@ public static class NGUITools
 	/// <summary>A copy of the prefab as a child of parent, placed at the parent's origin.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		var go = (GameObject)Object.Instantiate(prefab);
+		var go = Object.Instantiate(prefab);
 		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
